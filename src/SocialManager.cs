@@ -1,0 +1,400 @@
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
+using System;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+/// <summary>
+/// Reports scores and achievements to Google Play Games and remembers locally which achievements
+/// are complete.
+/// </summary>
+public class SocialManager : Singleton<SocialManager>
+{
+    private IDataStorage mStorage = new PlayerPrefsStorage();
+
+    public bool ShowHighscoresLeaderboard()
+    {
+        var leaderboardID = "GPGS_LEADERBOARD_HIGHSCORES";
+        return ShowLeaderboard(leaderboardID, TimeScope.AllTime);
+    }
+
+    public void PublishHighscore(long score, Action<bool> callback = null)
+    {
+        var leaderboardID = "GPGS_LEADERBOARD_HIGHSCORES";
+        PublishScore(score, leaderboardID, callback);
+    }
+
+    public void UnlockAchievement_Score(int score)
+    {
+        // The checks stack, so a score of 250 reports tiers one through three in one call.
+        if (score >= 50)
+        {
+            TrackAchievementProgression(
+                "GPGS_ACHIEVEMENT_SCORE_TIER1",
+                "io.teltavio.dunkz.achievement.score.tier1");
+        }
+
+        if (score >= 100)
+        {
+            TrackAchievementProgression(
+                "GPGS_ACHIEVEMENT_SCORE_TIER2",
+                "io.teltavio.dunkz.achievement.score.tier2");
+        }
+
+        if (score >= 200)
+        {
+            TrackAchievementProgression(
+                "GPGS_ACHIEVEMENT_SCORE_TIER3",
+                "io.teltavio.dunkz.achievement.score.tier3");
+        }
+
+        if (score >= 300)
+        {
+            TrackAchievementProgression(
+                "GPGS_ACHIEVEMENT_SCORE_TIER4",
+                "io.teltavio.dunkz.achievement.score.tier4");
+        }
+
+        if (score >= 400)
+        {
+            TrackAchievementProgression(
+                "GPGS_ACHIEVEMENT_SCORE_TIER5",
+                "io.teltavio.dunkz.achievement.score.tier5");
+        }
+    }
+
+    public void UnlockAchievement_FireShoots(int shoots)
+    {
+        if (shoots <= 0)
+        {
+            return;
+        }
+
+        // Progress is a percentage clamped to 100; 5 shots give 50 for tier one and 20 for tier
+        // two.
+        var progress1 = Mathf.Clamp(shoots / 10f * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_FIRE_SHOOTS_TIER1",
+            "io.teltavio.dunkz.achievement.fire.shoots.tier1",
+            progress1);
+
+        var progress2 = Mathf.Clamp(shoots / 25f * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_FIRE_SHOOTS_TIER2",
+            "io.teltavio.dunkz.achievement.fire.shoots.tier2",
+            progress2);
+
+        var progress3 = Mathf.Clamp(shoots / 50f * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_FIRE_SHOOTS_TIER3",
+            "io.teltavio.dunkz.achievement.fire.shoots.tier3",
+            progress3);
+
+        var progress4 = Mathf.Clamp(shoots / 100f * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_FIRE_SHOOTS_TIER4",
+            "io.teltavio.dunkz.achievement.fire.shoots.tier4",
+            progress4);
+
+        var progress5 = Mathf.Clamp(shoots / 250f * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_FIRE_SHOOTS_TIER5",
+            "io.teltavio.dunkz.achievement.fire.shoots.tier5",
+            progress5);
+    }
+
+    public void UnlockAchievement_StraightFireShoots(int shoots)
+    {
+        if (shoots >= 10)
+        {
+            TrackAchievementProgression(
+                "GPGS_ACHIEVEMENT_STRAIGHT_FIRE_SHOOTS_TIER1",
+                "io.teltavio.dunkz.achievement.straight.fire.shoots.tier1");
+        }
+    }
+
+    public void UnlockAchievement_BeatHighscore()
+    {
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_BEAT_HIGHSCORE",
+            "io.teltavio.dunkz.achievement.beat.highscore");
+    }
+
+    public void UnlockAchievement_BuzzerShoots(int shoots)
+    {
+        if (shoots <= 0)
+        {
+            return;
+        }
+
+        var progress1 = Mathf.Clamp(shoots / 15f * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_BUZZER_SHOOTS_TIER1",
+            "io.teltavio.dunkz.achievement.buzzer.shoots.tier1",
+            progress1);
+    }
+
+    public void UnlockAchievement_Swish(int shoots)
+    {
+        if (shoots <= 0)
+        {
+            return;
+        }
+
+        var progress1 = Mathf.Clamp(shoots / 20f * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_SWISH_TIER1",
+            "io.teltavio.dunkz.achievement.swish.tier1",
+            progress1);
+    }
+
+    public void UnlockAchievement_SecondChance(int chances)
+    {
+        if (chances <= 0)
+        {
+            return;
+        }
+
+        // A single chance is enough to finish tier one.
+        var progress1 = Mathf.Clamp(chances / 1f * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_CHANCES_TIER1",
+            "io.teltavio.dunkz.achievement.chances.tier1",
+            progress1);
+
+        var progress2 = Mathf.Clamp(chances / 5f * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_CHANCES_TIER2",
+            "io.teltavio.dunkz.achievement.chances.tier2",
+            progress2);
+
+        var progress3 = Mathf.Clamp(chances / 10f * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_CHANCES_TIER3",
+            "io.teltavio.dunkz.achievement.chances.tier3",
+            progress3);
+    }
+
+    public void UnlockAchievement_Dribbles(int dribbles)
+    {
+        if (dribbles <= 0)
+        {
+            return;
+        }
+
+        var progress1 = Mathf.Clamp(dribbles / (float)1000 * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_DRIBBLES_TIER1",
+            "io.teltavio.dunkz.achievement.dribbles.tier1",
+            progress1);
+
+        var progress2 = Mathf.Clamp(dribbles / (float)2000 * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_DRIBBLES_TIER2",
+            "io.teltavio.dunkz.achievement.dribbles.tier2",
+            progress2);
+
+        var progress3 = Mathf.Clamp(dribbles / (float)3000 * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_DRIBBLES_TIER3",
+            "io.teltavio.dunkz.achievement.dribbles.tier3",
+            progress3);
+    }
+
+    public void UnlockAchievement_Shoots(int shoots)
+    {
+        if (shoots <= 0)
+        {
+            return;
+        }
+
+        var progress1 = Mathf.Clamp(shoots / (float)500 * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_SHOOTS_TIER1",
+            "io.teltavio.dunkz.achievement.shoots.tier1",
+            progress1);
+
+        var progress2 = Mathf.Clamp(shoots / (float)1000 * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_SHOOTS_TIER2",
+            "io.teltavio.dunkz.achievement.shoots.tier2",
+            progress2);
+
+        var progress3 = Mathf.Clamp(shoots / (float)2000 * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_SHOOTS_TIER3",
+            "io.teltavio.dunkz.achievement.shoots.tier3",
+            progress3);
+    }
+
+    public void UnlockAchievement_Games(int games)
+    {
+        if (games <= 0)
+        {
+            return;
+        }
+
+        var progress1 = Mathf.Clamp(games / (float)10 * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_GAMES_TIER1",
+            "io.teltavio.dunkz.achievement.games.tier1",
+            progress1);
+
+        var progress2 = Mathf.Clamp(games / (float)30 * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_GAMES_TIER2",
+            "io.teltavio.dunkz.achievement.games.tier2",
+            progress2);
+
+        var progress3 = Mathf.Clamp(games / (float)60 * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_GAMES_TIER3",
+            "io.teltavio.dunkz.achievement.games.tier3",
+            progress3);
+
+        var progress4 = Mathf.Clamp(games / (float)100 * 100f, 0f, 100f);
+        TrackAchievementProgression(
+            "GPGS_ACHIEVEMENT_GAMES_TIER4",
+            "io.teltavio.dunkz.achievement.games.tier4",
+            progress4);
+
+    }
+
+    /// <summary>
+    /// Only the Android ID is used; the second ID is taken but never read.
+    /// </summary>
+    private void TrackAchievementProgression(string androidAchievementID, string iOSAchievementID, double progress = 100, Action<bool> callback = null)
+    {
+        var achievementID = androidAchievementID;
+        // Completed achievements are skipped locally, so each one is reported only until its
+        // success is stored.
+        if (HasUnlockedAchievement(achievementID))
+        {
+            return;
+        }
+        UnlockAchievement(achievementID, progress, callback);
+    }
+
+    public void Authenticate(Action<bool> callback = null)
+    {
+        if (Social.localUser.authenticated)
+        {
+            if (callback != null)
+            {
+                callback(true);
+            }
+            return;
+        }
+
+        // The Play Games platform is set up just before the first sign-in; an already signed-in
+        // user returns at once.
+        PlayGamesClientConfiguration config = new PlayGamesClientConfiguration.Builder()
+            .Build();
+        PlayGamesPlatform.InitializeInstance(config);
+        PlayGamesPlatform.DebugLogEnabled = true;
+        PlayGamesPlatform.Activate();
+
+        Social.localUser.Authenticate(success =>
+        {
+            if (callback != null)
+            {
+                callback(success);
+            }
+        });
+    }
+
+    public bool ShowLeaderboards()
+    {
+        if (!Social.localUser.authenticated)
+        {
+            return false;
+        }
+        Social.ShowLeaderboardUI();
+        return true;
+    }
+
+    public bool ShowLeaderboard(string leaderboardID, TimeScope scope = TimeScope.AllTime)
+    {
+        if (!Social.localUser.authenticated)
+        {
+            return false;
+        }
+
+        PlayGamesPlatform.Instance.ShowLeaderboardUI(leaderboardID);
+        return true;
+    }
+
+    public bool ShowAchievements()
+    {
+        if (!Social.localUser.authenticated)
+        {
+            return false;
+        }
+        Social.ShowAchievementsUI();
+        return true;
+    }
+
+    public void PublishScore(long score, string leaderboardID, Action<bool> callback = null)
+    {
+        if (!Social.localUser.authenticated)
+        {
+            if (callback != null)
+            {
+                callback(false);
+            }
+            return;
+        }
+        // Reporting needs a signed-in user; when there is none the callback gets false.
+        Social.ReportScore(score, leaderboardID, callback);
+    }
+
+    public bool HasUnlockedAchievement(string achievementID)
+    {
+        var key = GetAchievementStorageKey(achievementID);
+        return mStorage.GetBool(key);
+    }
+
+    public void UnlockAchievement(string achievementID, double progress = 100, Action<bool> callback = null)
+    {
+        if (!Social.localUser.authenticated)
+        {
+            if (callback != null)
+            {
+                callback(false);
+            }
+            return;
+        }
+
+        Social.ReportProgress(achievementID, progress, (success) =>
+        {
+            // Only a successful report at 100 or more marks the achievement complete; partial
+            // progress is re-sent next time.
+            if (success && progress >= 100.0)
+            {
+                TrackUnlockedAchievement(achievementID);
+            }
+
+            if (callback != null)
+            {
+                callback(success);
+            }
+        });
+    }
+
+    private string GetAchievementStorageKey(string achievementID)
+    {
+        return "social.achievements." + achievementID;
+    }
+
+    private void TrackUnlockedAchievement(string achievementID)
+    {
+        var key = GetAchievementStorageKey(achievementID);
+        // The flag is written to storage here and persisted by Save when the app pauses.
+        mStorage.SetBool(key, true);
+    }
+
+    void OnApplicationPause()
+    {
+        mStorage.Save();
+    }
+}
