@@ -1,4 +1,4 @@
-using App.Models.Environment;
+using static App.Models.Environment;
 using UnityEngine;
 
 public class BallDetector : MonoBehaviour

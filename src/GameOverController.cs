@@ -1,7 +1,6 @@
 using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
-using ZENVOTIX.AffinityKit;
 
 public class GameOverController : MonoBehaviour {
 	public TextMeshProUGUI  scoreLabel				    = null;

@@ -21,6 +21,7 @@ namespace App.Models
             ScoredFireShootsInARow,   // The user (A) must score a certain amount of fire shoots in a row
             ScoredSwishShoots,        // The user (A) must score a certain amount of swish shoots
             ScoredBuzzerShoots,       // The user (A) must score a certain amount of buzzer shoots
+            HitGoldenRing,            // The user (A) must hit the golden ring
         }
 
         public ThresholdType thresholdType;

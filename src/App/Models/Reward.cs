@@ -1,5 +1,4 @@
 using System;
-using App.App;
 
 namespace App.Models
 {
@@ -9,6 +8,7 @@ namespace App.Models
         public enum RewardType
         {
             XP,
+            Coins,
         }
 
         public int quantity; // Runs/Points/XPPoints

@@ -5,7 +5,6 @@ using UnityEngine.EventSystems;
 
 using TeltaVio.Utilities;
 
-using App.Definitions;
 
 #endregion
 

@@ -6,8 +6,7 @@ using UnityEngine;
 
 using TeltaVio.Utilities;
 
-using App.Definitions;
-using App.Models.Environment;
+using static App.Models.Environment;
 
 #endregion
 

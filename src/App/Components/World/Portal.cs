@@ -3,7 +3,6 @@
 using UnityEngine;
 
 using TeltaVio.Utilities;
-using App.Definitions;
 
 #endregion
 

@@ -163,7 +163,7 @@ namespace App.Controllers.Scenes
 		}
 
 		// Advertising		
-		void OnRewardedVideoDidReward (object sender, Reward args)
+		void OnRewardedVideoDidReward (object sender, GoogleMobileAds.Api.Reward args)
 		{
 			// Only records the reward; the ad callbacks may arrive off the main thread, so the
 			// actual doubling waits for the close event.

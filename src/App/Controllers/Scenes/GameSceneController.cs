@@ -211,7 +211,7 @@ namespace App.Controllers.Scenes
 		}
 
         // Advertising
-        void OnRewardedVideoDidReward (object sender, Reward args)
+        void OnRewardedVideoDidReward (object sender, GoogleMobileAds.Api.Reward args)
 		{
             // Stays true for the rest of the scene, which keeps a second chance from being
             // offered.

@@ -280,7 +280,7 @@ private void Dismiss(Action onComplete = null)
             {
                 // Button 1: mute/unmute
                 case 0:
-                    SoundManager.Instance.ToggleMute();
+                    SoundManager.Instance.ToggleMute(true);
                     break;
 
                 // Button 2: vibrate/not vibrate

@@ -1,0 +1,423 @@
+// Stand-in for UnityEngine's rendering, animation and audio components (the engine cannot be had
+// here): cameras, renderers, canvases, animators, particle systems, cloth and audio sources keep the
+// values set on them; nothing is drawn or heard.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Sprite : Object
+    {
+        internal Sprite() { }
+    }
+
+    public class Material : Object
+    {
+        internal Material() { }
+
+        public Material(Material source)
+        {
+            mName = source.name;
+            color = source.color;
+        }
+
+        public Color color { get; set; } = Color.white;
+    }
+
+    public class AudioClip : Object
+    {
+        internal AudioClip() { }
+
+        /// <summary>Seconds; zero for the blank clips Resources gives.</summary>
+        public float length { get; internal set; }
+    }
+
+    /// <summary>The scene's camera is the active Camera on the object tagged "MainCamera".</summary>
+    public class Camera : Behaviour
+    {
+        private float mAspect;
+
+        public bool orthographic { get; set; } = true;
+        public float orthographicSize { get; set; } = 5f;
+        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
+
+        /// <summary>The screen's width over height unless set.</summary>
+        public float aspect
+        {
+            get { return mAspect > 0f ? mAspect : (float)Screen.width / Screen.height; }
+            set { mAspect = value; }
+        }
+
+        public static Camera main
+        {
+            get
+            {
+                foreach (GameObject go in EngineHost.sObjects)
+                {
+                    if (go.mTag != "MainCamera" || go.mDestroyed || !go.activeInHierarchy)
+                        continue;
+                    Camera camera = go.GetComponent<Camera>();
+                    if (camera != null && camera.enabled)
+                        return camera;
+                }
+                return null;
+            }
+        }
+
+        /// <summary>Orthographic projection of the screen (pixels) onto the world.</summary>
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            Vector3 center = transform.position;
+            float height = orthographicSize * 2f;
+            return new Vector3(
+                center.x + (position.x / Screen.width - 0.5f) * height * aspect,
+                center.y + (position.y / Screen.height - 0.5f) * height,
+                center.z + position.z);
+        }
+    }
+
+    public abstract class Renderer : Component
+    {
+        private Material mSharedMaterial;
+        [NonSerialized] private bool mOwnsMaterial;
+
+        public bool enabled { get; set; } = true;
+        public int sortingOrder { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+
+        public Material sharedMaterial
+        {
+            get { return mSharedMaterial; }
+            set { mSharedMaterial = value; mOwnsMaterial = false; }
+        }
+
+        /// <summary>As in Unity, reading it gives the renderer its own copy of the shared material.</summary>
+        public Material material
+        {
+            get
+            {
+                if (mSharedMaterial != null && !mOwnsMaterial)
+                {
+                    mSharedMaterial = new Material(mSharedMaterial);
+                    mSharedMaterial.name += " (Instance)";
+                    mOwnsMaterial = true;
+                }
+                return mSharedMaterial;
+            }
+            set { mSharedMaterial = value; mOwnsMaterial = true; }
+        }
+
+        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+        public bool flipX { get; set; }
+        public Vector2 size { get; set; } = Vector2.one;
+
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 scale = transform.localScale;
+                return new Bounds(transform.position, new Vector3(size.x * Math.Abs(scale.x), size.y * Math.Abs(scale.y), 0f));
+            }
+        }
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class SkinnedMeshRenderer : Renderer { }
+
+    public enum RenderMode
+    {
+        ScreenSpaceOverlay,
+        ScreenSpaceCamera,
+        WorldSpace,
+    }
+
+    public class Canvas : Behaviour
+    {
+        public RenderMode renderMode { get; set; }
+        public Camera worldCamera { get; set; }
+        public bool overrideSorting { get; set; }
+        public int sortingOrder { get; set; }
+        public float scaleFactor { get; set; } = 1f;
+    }
+
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha { get; set; } = 1f;
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+    }
+
+    public class CanvasRenderer : Component
+    {
+        private float mAlpha = 1f;
+
+        public void SetAlpha(float alpha) { mAlpha = alpha; }
+        public float GetAlpha() { return mAlpha; }
+    }
+
+    public enum TextAnchor
+    {
+        UpperLeft, UpperCenter, UpperRight,
+        MiddleLeft, MiddleCenter, MiddleRight,
+        LowerLeft, LowerCenter, LowerRight,
+    }
+
+    public class GUIStyleState
+    {
+        public Color textColor { get; set; }
+    }
+
+    public class GUIStyle
+    {
+        public TextAnchor alignment { get; set; }
+        public int fontSize { get; set; }
+        public GUIStyleState normal { get; set; } = new GUIStyleState();
+    }
+
+    /// <summary>OnGUI is never called: nothing is drawn.</summary>
+    public static class GUI
+    {
+        public static void Label(Rect position, string text, GUIStyle style) { }
+    }
+
+    /// <summary>Keeps parameter values; a set trigger reads true through GetBool until ResetTrigger.</summary>
+    public class Animator : Behaviour
+    {
+        [NonSerialized] private readonly Dictionary<string, object> mParameters = new Dictionary<string, object>();
+
+        public float speed { get; set; } = 1f;
+
+        // The clips of the controller that the scene gives this animator, as animation events: setting a
+        // trigger, or a bool to true, plays the clip of that parameter, whose events call a method of this
+        // object's components once their time has passed (host API: AddEvent).
+        private List<KeyValuePair<string, KeyValuePair<float, string>>> mClipEvents = new List<KeyValuePair<string, KeyValuePair<float, string>>>();
+
+        public void AddEvent(string parameter, float time, string functionName)
+        {
+            mClipEvents.Add(new KeyValuePair<string, KeyValuePair<float, string>>(parameter, new KeyValuePair<float, string>(time, functionName)));
+        }
+
+        private void Play(string parameter)
+        {
+            foreach (var e in mClipEvents)
+            {
+                if (e.Key == parameter)
+                    EngineHost.AddAnimationEvent(this, e.Value.Key, e.Value.Value);
+            }
+        }
+
+        public void SetBool(string name, bool value) { mParameters[name] = value; if (value) Play(name); }
+        public bool GetBool(string name) { return mParameters.TryGetValue(name, out object v) && v is bool b && b; }
+        public void SetTrigger(string name) { mParameters[name] = true; Play(name); }
+        public void ResetTrigger(string name) { mParameters[name] = false; }
+        public void SetInteger(string name, int value) { mParameters[name] = value; }
+        public int GetInteger(string name) { return mParameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
+        public void SetFloat(string name, float value) { mParameters[name] = value; }
+        public float GetFloat(string name) { return mParameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
+    }
+
+    public class Cloth : Component
+    {
+        public ClothSphereColliderPair[] sphereColliders { get; set; } = new ClothSphereColliderPair[0];
+    }
+
+    public struct ClothSphereColliderPair
+    {
+        public SphereCollider first { get; set; }
+        public SphereCollider second { get; set; }
+
+        public ClothSphereColliderPair(SphereCollider a) : this(a, null) { }
+
+        public ClothSphereColliderPair(SphereCollider a, SphereCollider b)
+        {
+            first = a;
+            second = b;
+        }
+    }
+
+    public enum ParticleSystemStopBehavior
+    {
+        StopEmittingAndClear,
+        StopEmitting,
+    }
+
+    public enum ParticleSystemGradientMode
+    {
+        Color,
+        Gradient,
+        TwoColors,
+        TwoGradients,
+    }
+
+    /// <summary>The modules are views on the system, so setting a copy's property works, as in Unity.</summary>
+    public class ParticleSystem : Component
+    {
+        [NonSerialized] private bool mPlaying;
+        private MinMaxGradient mStartColor = new MinMaxGradient(Color.white);
+        private MinMaxCurve mStartLifetime = 5f;
+        private MinMaxCurve mStartSpeed = 5f;
+        private bool mEmissionEnabled = true;
+        private MinMaxCurve mRateOverTime = 10f;
+        private Vector3 mShapePosition;
+        private Vector3 mShapeScale = Vector3.one;
+        private bool mColorOverLifetimeEnabled;
+        private MinMaxGradient mColorOverLifetime = new MinMaxGradient(Color.white);
+        private MinMaxCurve mWidthOverTrail = 1f;
+        private MinMaxGradient mColorOverTrail = new MinMaxGradient(Color.white);
+
+        public bool isPlaying { get { return mPlaying; } }
+
+        public void Play() { Play(true); }
+        public void Play(bool withChildren) { SetPlaying(true, withChildren); }
+        public void Stop() { Stop(true); }
+        public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting) { SetPlaying(false, withChildren); }
+        public void Clear(bool withChildren = true) { }
+        public void Emit(int count) { }
+
+        private void SetPlaying(bool playing, bool withChildren)
+        {
+            if (!withChildren)
+            {
+                mPlaying = playing;
+                return;
+            }
+            foreach (ParticleSystem system in GetComponentsInChildren<ParticleSystem>(true))
+            {
+                system.mPlaying = playing;
+            }
+        }
+
+        public MainModule main { get { return new MainModule(this); } }
+        public EmissionModule emission { get { return new EmissionModule(this); } }
+        public ShapeModule shape { get { return new ShapeModule(this); } }
+        public ColorOverLifetimeModule colorOverLifetime { get { return new ColorOverLifetimeModule(this); } }
+        public TrailModule trails { get { return new TrailModule(this); } }
+
+        public struct MainModule
+        {
+            private readonly ParticleSystem mSystem;
+            internal MainModule(ParticleSystem system) { mSystem = system; }
+            public MinMaxGradient startColor { get { return mSystem.mStartColor; } set { mSystem.mStartColor = value; } }
+            public MinMaxCurve startLifetime { get { return mSystem.mStartLifetime; } set { mSystem.mStartLifetime = value; } }
+            public MinMaxCurve startSpeed { get { return mSystem.mStartSpeed; } set { mSystem.mStartSpeed = value; } }
+        }
+
+        public struct EmissionModule
+        {
+            private readonly ParticleSystem mSystem;
+            internal EmissionModule(ParticleSystem system) { mSystem = system; }
+            public bool enabled { get { return mSystem.mEmissionEnabled; } set { mSystem.mEmissionEnabled = value; } }
+            public MinMaxCurve rateOverTime { get { return mSystem.mRateOverTime; } set { mSystem.mRateOverTime = value; } }
+        }
+
+        public struct ShapeModule
+        {
+            private readonly ParticleSystem mSystem;
+            internal ShapeModule(ParticleSystem system) { mSystem = system; }
+            public Vector3 position { get { return mSystem.mShapePosition; } set { mSystem.mShapePosition = value; } }
+            public Vector3 scale { get { return mSystem.mShapeScale; } set { mSystem.mShapeScale = value; } }
+        }
+
+        public struct ColorOverLifetimeModule
+        {
+            private readonly ParticleSystem mSystem;
+            internal ColorOverLifetimeModule(ParticleSystem system) { mSystem = system; }
+            public bool enabled { get { return mSystem.mColorOverLifetimeEnabled; } set { mSystem.mColorOverLifetimeEnabled = value; } }
+            public MinMaxGradient color { get { return mSystem.mColorOverLifetime; } set { mSystem.mColorOverLifetime = value; } }
+        }
+
+        public struct TrailModule
+        {
+            private readonly ParticleSystem mSystem;
+            internal TrailModule(ParticleSystem system) { mSystem = system; }
+            public MinMaxCurve widthOverTrail { get { return mSystem.mWidthOverTrail; } set { mSystem.mWidthOverTrail = value; } }
+            public MinMaxGradient colorOverTrail { get { return mSystem.mColorOverTrail; } set { mSystem.mColorOverTrail = value; } }
+        }
+
+        [Serializable]
+        public struct MinMaxCurve
+        {
+            public float constantMin;
+            public float constantMax;
+
+            public MinMaxCurve(float constant) { constantMin = constantMax = constant; }
+            public MinMaxCurve(float min, float max) { constantMin = min; constantMax = max; }
+
+            public float constant { get { return constantMax; } set { constantMin = constantMax = value; } }
+
+            public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
+        }
+
+        [Serializable]
+        public struct MinMaxGradient
+        {
+            public ParticleSystemGradientMode mode;
+            public Color colorMin;
+            public Color colorMax;
+            public Gradient gradientMin;
+            public Gradient gradientMax;
+
+            public MinMaxGradient(Color color) : this() { mode = ParticleSystemGradientMode.Color; colorMin = colorMax = color; }
+            public MinMaxGradient(Color min, Color max) : this() { mode = ParticleSystemGradientMode.TwoColors; colorMin = min; colorMax = max; }
+            public MinMaxGradient(Gradient gradient) : this() { mode = ParticleSystemGradientMode.Gradient; gradientMin = gradientMax = gradient; }
+            public MinMaxGradient(Gradient min, Gradient max) : this() { mode = ParticleSystemGradientMode.TwoGradients; gradientMin = min; gradientMax = max; }
+
+            public Color color { get { return colorMax; } set { colorMin = colorMax = value; } }
+            public Gradient gradient { get { return gradientMax; } set { gradientMin = gradientMax = value; } }
+
+            public static implicit operator MinMaxGradient(Color color) { return new MinMaxGradient(color); }
+            public static implicit operator MinMaxGradient(Gradient gradient) { return new MinMaxGradient(gradient); }
+        }
+    }
+
+    public static class AudioListener
+    {
+        public static float volume { get; set; } = 1f;
+    }
+
+    /// <summary>No sound: isPlaying is true from Play until Stop or Pause. EngineHost.LogAudio prints the plays.</summary>
+    public class AudioSource : Behaviour
+    {
+        [NonSerialized] private bool mPlaying;
+
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public float pitch { get; set; } = 1f;
+        public bool loop { get; set; }
+        public bool mute { get; set; }
+        public bool playOnAwake { get; set; } = true;
+        public bool isPlaying { get { return mPlaying; } }
+
+        public void Play()
+        {
+            mPlaying = true;
+            Report("play", clip, volume);
+        }
+
+        public void PlayDelayed(float delay)
+        {
+            mPlaying = true;
+            Report("play in " + delay + "s", clip, volume);
+        }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { Report("play one shot", clip, volume * volumeScale); }
+        public void Stop() { mPlaying = false; }
+        public void Pause() { mPlaying = false; }
+        public void UnPause() { mPlaying = true; }
+
+        private void Report(string what, AudioClip played, float level)
+        {
+            if (!EngineHost.LogAudio)
+                return;
+            bool silent = mute || level <= 0f || AudioListener.volume <= 0f;
+            Console.WriteLine("[Audio] " + name + " " + what + " " + (played != null ? played.name : "(no clip)") + (silent ? " (silent)" : ""));
+        }
+    }
+}
