@@ -5,7 +5,7 @@ using App.Controllers.Scenes;
 
 /// <summary>
 /// Lists the ball skins, one cell per skin in the list's order, and keeps one of them focused.
-/// Nothing scrolls here: the host focuses a cell with Focus. The focused index goes to the scene's
+/// Nothing scrolls here: a touch on a cell focuses it (Focus). The focused index goes to the scene's
 /// controller (OnItemSelected), and the select and buy buttons show for the focused skin when they
 /// apply to it.
 /// </summary>
@@ -41,7 +41,12 @@ public class BallScrollview : MonoBehaviour
         for (int i = 0; i < skins.Count; i++)
         {
             if (i >= mCells.Count)
+            {
+                // A touch on a cell scrolls the list to it.
+                int index = i;
                 mCells.Add(Instantiate(cellPrefab, content));
+                mCells[i].GetComponent<Button>().onClick.AddListener(() => Focus(index));
+            }
 
             mCells[i].Setup(skins[i], i);
         }

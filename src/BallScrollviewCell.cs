@@ -33,8 +33,9 @@ public class BallScrollviewCell : MonoBehaviour
         if (balls.BallIsUnlocked(skin.identifier))
             return string.Empty;
 
-        // XP unlocks any skin; an IAP skin can also be bought, for its price once the store knows it.
-        string text = string.Format("{0}<size=60%>xp</size>", balls.GetXPNeededToUnlockNextBallSkin(index));
+        // XP unlocks the skins that have a threshold; an IAP skin can also be bought, for its price
+        // once the store knows it.
+        string text = skin.xpThreshold > 0 ? string.Format("{0}<size=60%>xp</size>", balls.GetXPNeededToUnlockNextBallSkin(index)) : string.Empty;
         if (skin.alternativeDelivery == BallSkin.AlternativeDelivery.IAP)
         {
             string price = Singleton<StoreManager>.Instance.GetLocalizedPrice(skin.identifier);

@@ -1,5 +1,5 @@
 // Stand-in for Unity IAP's UnityEngine.Purchasing (the store cannot be had here): a billing stand-in that answers
-// unpaid. Every answer (initialisation, purchase, restore) arrives in the next frame's Update, never inside the call.
+// unpaid. Every answer (initialisation, purchase, restore) arrives a second later (unscaled time), never inside the call.
 // Initialisation lists the builder's products; every purchase fails with PaymentDeclined; restore finds nothing
 // (callback false). Only a test's own StandInStore.PayNextPurchase call makes the next purchase pay.
 using System;
@@ -213,7 +213,7 @@ namespace UnityEngine.Purchasing
             });
         }
 
-        /// <summary>Runs the answer in the next frame's Update, on an object of its own.</summary>
+        /// <summary>Runs the answer a second later, on an object of its own.</summary>
         internal static void Answer(Action answer)
         {
             var holder = new GameObject("StandInStoreAnswer");
@@ -226,8 +226,13 @@ namespace UnityEngine.Purchasing
     {
         internal Action answer;
 
+        // A store answers after a while (its payment sheet, the network), not within the frame.
+        float mAnswerTime = Time.unscaledTime + 1f;
+
         void Update()
         {
+            if (Time.unscaledTime < mAnswerTime)
+                return;
             Destroy(gameObject);
             answer();
         }

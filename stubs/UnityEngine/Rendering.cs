@@ -194,22 +194,37 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1f;
 
-        // The clips of the controller that the scene gives this animator, as animation events: setting a
-        // trigger, or a bool to true, plays the clip of that parameter, whose events call a method of this
-        // object's components once their time has passed (host API: AddEvent).
-        private List<KeyValuePair<string, KeyValuePair<float, string>>> mClipEvents = new List<KeyValuePair<string, KeyValuePair<float, string>>>();
+        // The clips of the controller that the scene gives this animator: setting a trigger, or a bool
+        // to true, plays the clip of that parameter, whose events call a method of this object's
+        // components, or switch an object on, once their time has passed (host API: AddEvent,
+        // AddActivation).
+        [Serializable]
+        private class ClipEvent
+        {
+            public string parameter;
+            public float time;
+            public string function;
+            public GameObject target;
+        }
+
+        private List<ClipEvent> mClipEvents = new List<ClipEvent>();
 
         public void AddEvent(string parameter, float time, string functionName)
         {
-            mClipEvents.Add(new KeyValuePair<string, KeyValuePair<float, string>>(parameter, new KeyValuePair<float, string>(time, functionName)));
+            mClipEvents.Add(new ClipEvent { parameter = parameter, time = time, function = functionName });
+        }
+
+        public void AddActivation(string parameter, float time, GameObject target)
+        {
+            mClipEvents.Add(new ClipEvent { parameter = parameter, time = time, target = target });
         }
 
         private void Play(string parameter)
         {
-            foreach (var e in mClipEvents)
+            foreach (ClipEvent e in mClipEvents)
             {
-                if (e.Key == parameter)
-                    EngineHost.AddAnimationEvent(this, e.Value.Key, e.Value.Value);
+                if (e.parameter == parameter)
+                    EngineHost.AddAnimationEvent(this, e.time, e.function, e.target);
             }
         }
 

@@ -370,25 +370,36 @@ namespace UnityEngine
 
         // MARK: - Animation events
 
-        private static readonly List<KeyValuePair<Animator, KeyValuePair<float, string>>> sAnimationEvents = new List<KeyValuePair<Animator, KeyValuePair<float, string>>>();
-
-        internal static void AddAnimationEvent(Animator animator, float delay, string method)
+        private class AnimationEvent
         {
-            sAnimationEvents.Add(new KeyValuePair<Animator, KeyValuePair<float, string>>(animator, new KeyValuePair<float, string>(Time.time + delay, method)));
+            public Animator animator;
+            public float time;
+            public string method;
+            public GameObject target;
         }
 
-        // Due events of playing clips call their method on the animator's object; an animator that is
-        // destroyed or inactive plays nothing.
+        private static readonly List<AnimationEvent> sAnimationEvents = new List<AnimationEvent>();
+
+        internal static void AddAnimationEvent(Animator animator, float delay, string method, GameObject target)
+        {
+            sAnimationEvents.Add(new AnimationEvent { animator = animator, time = Time.time + delay, method = method, target = target });
+        }
+
+        // Due events of playing clips call their method on the animator's object, or switch their
+        // object on; an animator that is destroyed or inactive plays nothing.
         private static void RunAnimationEvents()
         {
-            foreach (var e in sAnimationEvents.ToArray())
+            foreach (AnimationEvent e in sAnimationEvents.ToArray())
             {
-                if (e.Value.Key > Time.time)
+                if (e.time > Time.time)
                     continue;
                 sAnimationEvents.Remove(e);
-                Animator animator = e.Key;
-                if (animator != null && animator.enabled && animator.gameObject.activeInHierarchy)
-                    animator.gameObject.SendMessage(e.Value.Value, null, SendMessageOptions.DontRequireReceiver);
+                if (e.animator == null || !e.animator.enabled || !e.animator.gameObject.activeInHierarchy)
+                    continue;
+                if (e.target != null)
+                    e.target.SetActive(true);
+                else
+                    e.animator.gameObject.SendMessage(e.method, null, SendMessageOptions.DontRequireReceiver);
             }
         }
 

@@ -42,7 +42,7 @@ namespace App.Components.UI
 		{
 			get
 			{
-				return mButton;
+				return mButton != null ? mButton : GetComponent<Button>();
 			}
 		}
 

@@ -83,10 +83,29 @@ namespace TeltaVio.Components.UX
 
         public void PushLoader(string message, Color tintColor, bool animated = true)
         {
+            if (mLoader == null)
+            {
+                mLoader = Instantiate(loaderPrefab, rootTransform);
+                mLoader.OnBannerWillShow += OnLoaderBannerWillShow;
+                mLoader.OnBannerDidShow += OnLoaderBannerDidShow;
+                mLoader.OnBannerWillHide += OnLoaderBannerWillHide;
+                mLoader.OnBannerDidHide += OnLoaderBannerDidHide;
+                mLoader.OnBannerDidClick += OnLoaderBannerDidClick;
+            }
+
+            mLoader.Setup(message, null, tintColor, animated, false);
+            mLoader.gameObject.SetActive(true);
+            mLoader.Show();
+            mLoaderPushCount++;
         }
 
         public void PopLoader()
         {
+            mLoaderPushCount--;
+            if (mLoaderPushCount <= 0)
+            {
+                DismissLoader();
+            }
         }
 
         public void DismissLoader()

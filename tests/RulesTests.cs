@@ -1,0 +1,217 @@
+using System.Linq;
+using System.Reflection;
+using App.Appendix;
+using App.Models;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The rules the jobs rest on, through the classes as the program uses them.</summary>
+    public class RulesTests
+    {
+        public RulesTests()
+        {
+            Play.NewPlayer();
+        }
+
+        private static GameResult Played(GameConfig config, int score, int previousHighscore = 0)
+        {
+            var result = new GameResult(config, previousHighscore);
+            result.TickStart();
+            result.IncrementScore(score);
+            result.FlagGameOver(false);
+            return result;
+        }
+
+        [Fact]
+        public void PlayerKeepsTheBestEndlessScoreAndCountsEndlessGamesOnly()
+        {
+            var player = Player.Instance;
+            player.TrackPlayedGame(new GameConfig(), Played(new GameConfig(), 12));
+            player.TrackPlayedGame(new GameConfig(), Played(new GameConfig(), 7, 12));
+            var mission = MissionLoader.Instance.GetMission(0);
+            player.TrackPlayedGame(new GameConfig(mission), Played(new GameConfig(mission), 40, 12));
+
+            Assert.Equal(12, player.GetBestScore());
+            Assert.Equal(2, player.EndlessGamesCount);
+
+            // A second start reads what the first saved.
+            EngineHost.Reset();
+            Assert.Equal(12, Player.Instance.GetBestScore());
+        }
+
+        [Fact]
+        public void XPComesFromTheScoreOrTheMissionReward()
+        {
+            var endless = Played(new GameConfig(), 9);
+            Assert.Equal(9, Player.Instance.GetXPFromScore(endless));
+
+            var mission = MissionLoader.Instance.GetMission(0);
+            var missionResult = Played(new GameConfig(mission), 30);
+            missionResult.SetXPReward(mission.reward.quantity);
+            Assert.Equal(mission.reward.quantity, Player.Instance.GetXPFromScore(missionResult));
+
+            int changed = -1;
+            Player.IntEvent onChange = xp => changed = xp;
+            Player.OnXPDidChange += onChange;
+            Player.Instance.AddXP(5);
+            Player.Instance.AddXP(4);
+            Player.OnXPDidChange -= onChange;
+            Assert.Equal(9, Player.Instance.XPCount);
+            Assert.Equal(9, changed);
+        }
+
+        [Fact]
+        public void SettingsAndNoAdsArePersisted()
+        {
+            var player = Player.Instance;
+            Assert.True(player.VibrateOn);
+            Assert.False(player.ReplayKitOn);
+            bool noAds = false;
+            Player.NoArgEvent onNoAds = () => noAds = true;
+            Player.OnNoAdsActivated += onNoAds;
+            player.ToggleVibrate();
+            player.ToggleReplayKit();
+            player.ActivateNoAds();
+            Player.OnNoAdsActivated -= onNoAds;
+
+            EngineHost.Reset();
+            Assert.False(Player.Instance.VibrateOn);
+            Assert.True(Player.Instance.ReplayKitOn);
+            Assert.True(Player.Instance.NoAdsEnabled);
+            Assert.True(noAds);
+        }
+
+        [Fact]
+        public void XPUnlocksTheSkinsWhoseThresholdItReaches()
+        {
+            var balls = BallsManager.Instance;
+            var next = balls.GetNextBallSkinToUnlock();
+            Assert.Null(balls.UnlockBallSkinsIfNecessary());
+
+            Player.Instance.AddXP(next.xpThreshold);
+            Assert.Equal(next, balls.UnlockBallSkinsIfNecessary());
+            Assert.True(balls.BallIsUnlocked(next.identifier));
+            Assert.Equal(next, balls.GetLastBallSkinUnlocked());
+            Assert.NotEqual(next, balls.GetNextBallSkinToUnlock());
+            // The gift skin needs no XP and is never earned.
+            Assert.False(balls.BallIsUnlocked(balls.GetFreeBallSkin().identifier));
+            // A new skin shows the badge until it is used.
+            Assert.True(balls.HaveBallsUnused());
+            balls.SelectBall(next.identifier);
+            Assert.False(balls.HaveBallsUnused());
+            Assert.Equal(next, balls.GetSelectedBall());
+        }
+
+        [Fact]
+        public void APurchaseUnlocksASkinOnceAndTellsTheListeners()
+        {
+            var balls = BallsManager.Instance;
+            var skin = balls.ballSkinList.list.Last();
+            int events = 0;
+            BallsManager.BallEvent onUnlock = id => events += id == skin.identifier ? 1 : 0;
+            BallsManager.OnBallUnlocked += onUnlock;
+            balls.UnlockBall(skin.identifier, true);
+            balls.UnlockBall(skin.identifier, true);
+            BallsManager.OnBallUnlocked -= onUnlock;
+
+            Assert.Equal(1, events);
+            Assert.True(balls.BallIsUnlocked(skin.identifier));
+            Assert.Equal(balls.ballSkinList.list[0], balls.GetSelectedBall());
+        }
+
+        [Fact]
+        public void TheBridgeHandsAValueOverOnce()
+        {
+            Assert.False(Bridge<GameResult>.ReceivedFrom(Transition.GameToGameOver) is GameResult);
+            var config = new GameConfig();
+            Bridge<GameConfig>.TransferTo(Transition.HomeToGame, config);
+            Assert.Same(config, Bridge<GameConfig>.ReceivedFrom(Transition.HomeToGame));
+            Assert.Null(Bridge<GameConfig>.ReceivedFrom(Transition.HomeToGame));
+
+            var mission = MissionLoader.Instance.GetMission(1);
+            var missionConfig = new GameConfig(mission);
+            Assert.Equal(GameConfig.GameMode.Mission, missionConfig.Mode);
+            Assert.Same(mission, missionConfig.Metadata[GameConfig.MetadataKey.Mission]);
+            Assert.Equal(GameConfig.GameMode.Endless, config.Mode);
+        }
+
+        [Fact]
+        public void AResultTakesNoPointsAfterItsEndUntilItsOneChance()
+        {
+            var result = new GameResult(new GameConfig(), 10);
+            Assert.False(result.HasStarted);
+            result.TickStart();
+            result.IncrementScore(8);
+            result.IncrementScore(-3);
+            result.IncrementMetric(GameResult.Metric.Shoots);
+            result.IncrementMetric(GameResult.Metric.Shoots);
+            result.FlagGameOver(false);
+            result.IncrementScore(4);
+            Assert.Equal(8, result.Score);
+            Assert.False(result.IsNewHighscore);
+
+            result.FlagChance();
+            result.IncrementScore(4);
+            Assert.Equal(12, result.Score);
+            Assert.True(result.IsNewHighscore && result.UsedChance && result.HasStarted);
+            Assert.Equal(2, result.GetMetric(GameResult.Metric.Shoots));
+            Assert.Equal(-1, result.GetMetric(GameResult.Metric.FireShoots, -1));
+        }
+
+        [Fact]
+        public void GoalsAreInclusiveAndInstructionsCarryTheLimitOfTimedMissions()
+        {
+            var goal = new Goal { thresholdType = Goal.ThresholdType.Min, threshold = 10 };
+            Assert.True(goal.IsFulfilled(10));
+            Assert.False(goal.IsFulfilled(9));
+            goal.thresholdType = Goal.ThresholdType.Max;
+            Assert.True(goal.IsFulfilled(10));
+            Assert.False(goal.IsFulfilled(11));
+
+            foreach (var mission in MissionLoader.Instance.AvailableMissions)
+            {
+                var instruction = mission.LocalizedInstruction;
+                Assert.Contains(mission.goal.threshold.ToString(), instruction);
+                if (mission.timeMode.type != TimeMode.Type.Timeless)
+                    Assert.Contains(((int)mission.timeMode.limit).ToString(), instruction);
+            }
+        }
+
+        [Fact]
+        public void MissionsAreAchievedOnceAndKeptByIdentifier()
+        {
+            var loader = MissionLoader.Instance;
+            var missions = loader.AvailableMissions;
+            Assert.Equal(1, loader.GetIndex(missions[0]));
+            Assert.Null(loader.GetMission(missions.Length));
+            Assert.False(loader.HasBeenAchieved(missions[2]));
+            loader.Achieve(missions[2]);
+
+            EngineHost.Reset();
+            var reloaded = MissionLoader.Instance.AvailableMissions;
+            Assert.True(MissionLoader.Instance.HasBeenAchieved(reloaded[2]));
+            Assert.False(MissionLoader.Instance.HasBeenAchieved(reloaded[1]));
+        }
+
+        [Fact]
+        public void StringsFallBackToEnglishThenToTheKey()
+        {
+            var shared = typeof(Localizer).GetField("mShared", BindingFlags.NonPublic | BindingFlags.Static);
+            try
+            {
+                System.Environment.SetEnvironmentVariable("GAME_LANGUAGE", "French");
+                shared.SetValue(null, null);
+                Assert.Equal("English", Localizer.Shared.CurrentLocale);
+                Assert.NotEqual("common.highscore", Localizer.String("common.highscore"));
+                Assert.Equal("no.such.key", Localizer.String("no.such.key"));
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
+                shared.SetValue(null, null);
+            }
+        }
+    }
+}
