@@ -186,7 +186,9 @@ namespace Example
 
         private static void Print(Transform transform, StringBuilder text)
         {
-            if (!transform.gameObject.activeInHierarchy)
+            // What is switched off, or faded out, is not on the screen.
+            var group = transform.GetComponent<CanvasGroup>();
+            if (!transform.gameObject.activeInHierarchy || (group != null && group.alpha <= 0f))
                 return;
             foreach (var label in transform.GetComponents<TMP_Text>())
             {

@@ -1,6 +1,8 @@
+using System;
 using System.IO;
-using System.Linq;
+using System.Reflection;
 using Example;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
@@ -12,11 +14,29 @@ namespace Tests
     /// <summary>A new player in a new world, and the player's commands as example/ takes them.</summary>
     public static class Play
     {
+        private static StringWriter sPrinted = new StringWriter();
+
+        /// <summary>What the game and the stand-ins printed since the player was made.</summary>
+        public static string Printed { get { return sPrinted.ToString(); } }
+
+        /// <summary>A new install: empty player data, no ad loaded yet.</summary>
         public static void NewPlayer()
         {
             EngineHost.Reset();
             PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "game-tests", "PlayerPrefs.json");
             PlayerPrefs.DeleteAll();
+            typeof(RewardBasedVideoAd).GetField("mLoaded", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(RewardBasedVideoAd.Instance, false);
+            sPrinted = new StringWriter();
+            Console.SetOut(sPrinted);
+        }
+
+        /// <summary>A player past the tutorial, at Home with its entrance animation done.</summary>
+        public static string AtHome()
+        {
+            NewPlayer();
+            Player.Instance.TutoSeen = true;
+            EngineHost.Reset();
+            return Start("wait 1", "screen");
         }
 
         /// <summary>Starts the game as example/ does, then runs the commands; returns the last screen.</summary>
@@ -39,9 +59,9 @@ namespace Tests
             return Host.Run("screen");
         }
 
-        public static T Find<T>() where T : Object
+        public static T Find<T>() where T : UnityEngine.Object
         {
-            return Object.FindObjectOfType<T>();
+            return UnityEngine.Object.FindObjectOfType<T>();
         }
     }
 }
