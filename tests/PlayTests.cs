@@ -1,0 +1,241 @@
+using System.Linq;
+using App.Controllers.Logic;
+using App.Models;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The play jobs: tutorial, endless game, pause, chance, game over, challenge, back key, replay kit.</summary>
+    public class PlayTests
+    {
+        private static string Score(string screen)
+        {
+            return screen.Split('\n').First(line => line.Contains("label ScoreLabel:")).Split(':')[1].Trim();
+        }
+
+        /// <summary>From Home: a new endless game with its first shot.</summary>
+        private static void NewGame()
+        {
+            Play.AtHome();
+            Play.Run("click SoloplayerButton", "wait 1", "tap");
+        }
+
+        [Fact]
+        public void TheTutorialShowsOnTheFirstRunAndEndsWithAGameOfFivePoints()
+        {
+            Play.NewPlayer();
+            Assert.Contains("label TutoLabel(Clone): Tap", Play.Start("screen"));
+            Assert.DoesNotContain("TutoLabel", Play.Run("tap", "screen"));
+
+            // Two points are not enough; the game over goes Home.
+            Play.Run("hoop", "ground", "wait 11", "wait 10");
+            Assert.False(Player.Instance.TutoSeen);
+            Assert.StartsWith("scene Home", Play.Run("screen"));
+
+            Play.Run("click SoloplayerButton", "wait 1", "tap", "hoop", "hoop", "ground", "wait 11", "click SkipButton");
+            Assert.StartsWith("scene GameOver", Play.Run("wait 1", "screen"));
+            Assert.True(Player.Instance.TutoSeen);
+            EngineHost.Reset();
+            Assert.StartsWith("scene Home", Play.Start("screen"));
+        }
+
+        [Fact]
+        public void BasketsScoreTwoFourEightThenEightAndOneAfterThreeRimHits()
+        {
+            NewGame();
+            var scores = new[] { "hoop", "hoop", "hoop", "hoop" }.Select(hoop => Score(Play.Run(hoop, "wait 0.5", "screen"))).ToArray();
+            Assert.Equal(new[] { "2", "6", "14", "22" }, scores);
+            Assert.Equal(Ball.Mode.Fire, Play.Find<Ball>().BallMode);
+
+            var ball = Play.Find<Ball>();
+            for (var i = 0; i < 3; i++)
+                ball.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(null, ball.GetComponent<Collider2D>()));
+            Assert.Equal("23", Score(Play.Run("hoop", "wait 0.5", "screen")));
+            Assert.Equal(Ball.Mode.Normal, ball.BallMode);
+        }
+
+        [Fact]
+        public void TheClockRunsAfterTheFirstBasketAndTheEndKeepsTheBestScore()
+        {
+            NewGame();
+            // No clock before the first basket.
+            Assert.StartsWith("scene Game", Play.Run("ground", "wait 30", "screen"));
+            // 10 s a shot at a low score.
+            Play.Run("hoop", "hoop", "ground", "wait 9.5");
+            Assert.DoesNotContain("SkipButton", Play.Run("screen"));
+            Assert.Contains("button SkipButton", Play.Run("wait 1", "screen"));
+            Play.Run("click SkipButton", "wait 1");
+            Assert.Equal(6, Player.Instance.GetBestScore());
+            Assert.Equal(1, Player.Instance.EndlessGamesCount);
+            Assert.Contains("game:gameover score=6", Play.Printed);
+        }
+
+        [Fact]
+        public void ABasketInBuzzerTimeCountsAndTheLandingAfterTheClockEndsTheGame()
+        {
+            NewGame();
+            // The clock ends with the ball in the air: buzzer time.
+            Play.Run("hoop", "wait 11");
+            Assert.Equal("6", Score(Play.Run("hoop", "wait 0.5", "screen")));
+            Assert.StartsWith("scene Game", Play.Run("wait 5", "screen"));
+            Play.Run("wait 6", "ground");
+            Assert.Contains("button SkipButton", Play.Run("wait 1", "screen"));
+        }
+
+        [Fact]
+        public void TheEndlessClockAndBasketsFollowTheScore()
+        {
+            var coordinator = new EndlessModeCoordinator();
+            var result = new GameResult(new GameConfig(), 0);
+            var times = new[] { 25, 26, 51, 101, 151, 201 }.Select(points =>
+            {
+                var r = new GameResult(new GameConfig(), 0);
+                r.IncrementScore(points);
+                return coordinator.GetCountdownTime(r);
+            });
+            Assert.Equal(new[] { 10f, 8f, 6f, 4f, 2.5f, 2f }, times);
+            Assert.Equal(App.Models.Environment.BasketMovement.None, coordinator.GetBasketMovement(result));
+            result.IncrementScore(150);
+            Assert.Equal(App.Models.Environment.BasketMovement.Vertical, coordinator.GetBasketMovement(result));
+        }
+
+        [Fact]
+        public void PauseStopsTheClockPlayResumesItAndExitCancelsTheGame()
+        {
+            NewGame();
+            Play.Run("hoop", "ground", "click PauseButton", "wait 20");
+            Assert.Contains("button ExitButton", Play.Run("screen"));
+            Assert.DoesNotContain("ExitButton", Play.Run("click PlayButton", "wait 1", "screen"));
+            Assert.StartsWith("scene Game", Play.Run("wait 5", "screen"));
+
+            Play.Run("click PauseButton", "wait 1", "click ExitButton", "wait 1");
+            Assert.StartsWith("scene Home", Play.Run("screen"));
+            Assert.Contains("cancelled_by_user=True", Play.Printed);
+        }
+
+        [Fact]
+        public void AChanceResumesTheGameWithItsScoreOnlyOnce()
+        {
+            NewGame();
+            var overlay = Play.Run("hoop", "ground", "wait 11", "screen");
+            Assert.Contains("label CountdownLabel: 5", overlay);
+            var resumed = Play.Run("click ChanceButton", "wait 1", "screen");
+            Assert.DoesNotContain("ChanceButton", resumed);
+            Assert.Equal("2", Score(resumed));
+            Assert.Contains("UsedChance", Play.Printed);
+
+            Play.Run("tap", "hoop", "ground", "wait 11");
+            Assert.StartsWith("scene GameOver", Play.Run("wait 1", "screen"));
+        }
+
+        [Fact]
+        public void TheChanceCountdownEndsInTheGameOver()
+        {
+            NewGame();
+            Play.Run("hoop", "ground", "wait 11");
+            Assert.Contains("label CountdownLabel: 3", Play.Run("wait 2", "screen"));
+            Assert.StartsWith("scene GameOver", Play.Run("wait 4", "screen"));
+        }
+
+        [Fact]
+        public void TheGameOverShowsTheScoreAndXPAndOffersDoubleXPThenGoesHome()
+        {
+            NewGame();
+            Player.Instance.LastInterstitialTimestamp = PRUtils.GetUnixTimestamp() - 3600;
+            Play.Run("hoop", "hoop", "ground", "wait 11", "click SkipButton", "wait 4");
+            var screen = Play.Run("screen");
+            Assert.Contains("label ScoreLabel: 6", screen);
+            Assert.Contains("label CurrentXPLabel: 6", screen);
+            Assert.Contains("label NewHighscoreLabel", screen);
+            Assert.Contains("[Ads] interstitial shown", Play.Printed);
+            Assert.Equal(6, Player.Instance.XPCount);
+
+            Play.Run("click DoubleXPButton", "wait 3");
+            Assert.Equal(6 + 75, Player.Instance.XPCount);
+            Assert.StartsWith("scene Home", Play.Run("tap", "wait 2", "screen"));
+        }
+
+        [Fact]
+        public void XPThatReachesASkinOffersItAndTheInterstitialKeepsItsSpacing()
+        {
+            NewGame();
+            Player.Instance.AddXP(196);
+            Play.Run("hoop", "hoop", "ground", "wait 11", "click SkipButton", "wait 5");
+            var skin = BallsManager.Instance.GetLastBallSkinUnlocked();
+            Assert.Equal(200, skin.xpThreshold);
+            Assert.Contains("button SelectBallButton", Play.Run("screen"));
+            Play.Run("click SelectBallButton", "wait 2");
+            Assert.Equal(skin, BallsManager.Instance.GetSelectedBall());
+            // The last interstitial was shown less than the remote spacing ago.
+            Assert.DoesNotContain("interstitial shown", Play.Printed);
+        }
+
+        [Fact]
+        public void TheRatingPromptNeedsEnoughGamesAndAScoreNearTheBest()
+        {
+            Play.AtHome();
+            AppHelpers.RequestReview(10);
+            for (var i = 0; i < 25; i++)
+                Player.Instance.TrackPlayedGame(new GameConfig(), Played(i == 0 ? 40 : 1));
+            AppHelpers.RequestReview(29);
+            Assert.DoesNotContain("requestReview", Play.Printed);
+            AppHelpers.RequestReview(30);
+            Assert.Contains("requestReview", Play.Printed);
+        }
+
+        private static GameResult Played(int score)
+        {
+            var result = new GameResult(new GameConfig(), 0);
+            result.IncrementScore(score);
+            return result;
+        }
+
+        [Fact]
+        public void AChallengeConfigPlaysAThirtySecondGame()
+        {
+            Play.AtHome();
+            var config = new GameConfig { Mode = GameConfig.GameMode.Challenge };
+            config.Metadata[GameConfig.MetadataKey.Challenge] = new Challenge("Player", "Opponent");
+            Bridge<GameConfig>.TransferTo(Transition.HomeToGame, config);
+            SceneManager.LoadScene("Game");
+            Play.Run("wait 1", "tap", "hoop", "ground", "wait 29");
+            Assert.StartsWith("scene Game", Play.Run("screen"));
+            Play.Run("wait 2");
+            Assert.StartsWith("scene GameOver", Play.Run("wait 1", "screen"));
+            Assert.Contains("game:start game_mode=1", Play.Printed);
+        }
+
+        [Fact]
+        public void TheBackKeyLeavesTheGameAndAnswersTheOverlays()
+        {
+            Play.AtHome();
+            Play.Run("click SoloplayerButton", "wait 1");
+            Assert.StartsWith("scene Home", Play.Run("back", "wait 1", "screen"));
+
+            Play.Run("click SoloplayerButton", "wait 1", "tap", "hoop", "click PauseButton", "wait 1");
+            // Back on the pause overlay plays on.
+            Assert.DoesNotContain("ExitButton", Play.Run("back", "wait 1", "screen"));
+            Play.Run("ground", "wait 11");
+            // Back on the chance overlay skips it.
+            Assert.StartsWith("scene GameOver", Play.Run("back", "wait 1", "screen"));
+
+            Play.Run("wait 10", "click SoloplayerButton", "wait 1", "tap", "hoop", "back", "wait 1");
+            Assert.StartsWith("scene Home", Play.Run("screen"));
+            Assert.Contains("cancelled_by_user=True", Play.Printed);
+        }
+
+        [Fact]
+        public void WithReplayKitOnTheGameIsRecordedAndGameOverOffersItsPreview()
+        {
+            Play.AtHome();
+            Player.Instance.ToggleReplayKit();
+            Play.Run("click SoloplayerButton", "wait 1", "tap", "hoop", "ground", "wait 11", "click SkipButton", "wait 1");
+            Assert.Contains("[ReplayKit] recording started", Play.Printed);
+            Assert.Contains("button ReplayButton", Play.Run("screen"));
+            Play.Run("click ReplayButton");
+            Assert.Contains("[ReplayKit] preview shown", Play.Printed);
+        }
+    }
+}
