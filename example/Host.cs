@@ -96,15 +96,21 @@ namespace Example
                 return;
             }
             EventSystem.PointerOverUI = true;
-            var position = new Vector2(button.transform.position.x, button.transform.position.y);
-            Input.SimulateTouch(TouchPhase.Began, position);
-            Frame();
-            var data = new PointerEventData(EventSystem.current);
-            foreach (var handler in button.GetComponents<IPointerClickHandler>())
-                handler.OnPointerClick(data);
-            Input.SimulateTouch(TouchPhase.Ended, position);
-            Frame();
-            EventSystem.PointerOverUI = false;
+            try
+            {
+                var position = new Vector2(button.transform.position.x, button.transform.position.y);
+                Input.SimulateTouch(TouchPhase.Began, position);
+                Frame();
+                var data = new PointerEventData(EventSystem.current);
+                foreach (var handler in button.GetComponents<IPointerClickHandler>())
+                    handler.OnPointerClick(data);
+                Input.SimulateTouch(TouchPhase.Ended, position);
+                Frame();
+            }
+            finally
+            {
+                EventSystem.PointerOverUI = false;
+            }
         }
 
         /// <summary>The ball passes through the targeted basket's hoop in the shot's direction.</summary>

@@ -22,6 +22,8 @@ namespace Tests
         /// <summary>A new install: empty player data, no ad loaded yet.</summary>
         public static void NewPlayer()
         {
+            // The prefabs are there before anything loads, as in the program.
+            Scenes.Register();
             EngineHost.Reset();
             PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "game-tests", "PlayerPrefs.json");
             PlayerPrefs.DeleteAll();
