@@ -224,6 +224,13 @@ namespace Tests
             Play.Run("wait 10", "click SoloplayerButton", "wait 1", "tap", "hoop", "back", "wait 1");
             Assert.StartsWith("scene Home", Play.Run("screen"));
             Assert.Contains("cancelled_by_user=True", Play.Printed);
+
+            // Missions and Balls go Home; Home quits.
+            Assert.StartsWith("scene Home", Play.Run("click MissionsButton", "wait 1", "back", "wait 1", "screen"));
+            Assert.StartsWith("scene Home", Play.Run("click BallsButton", "wait 1", "back", "wait 1", "screen"));
+            Assert.False(EngineHost.QuitRequested);
+            Play.Run("back");
+            Assert.True(EngineHost.QuitRequested);
         }
 
         [Fact]
