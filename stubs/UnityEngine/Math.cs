@@ -328,25 +328,6 @@ namespace UnityEngine
     }
 
     [Serializable]
-    public struct Color32
-    {
-        public byte r;
-        public byte g;
-        public byte b;
-        public byte a;
-
-        public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-
-        public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
-        public static implicit operator Color32(Color c)
-        {
-            return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
-        }
-
-        private static byte ToByte(float f) { return (byte)Math.Round(Mathf.Clamp01(f) * 255f); }
-    }
-
-    [Serializable]
     public struct Rect
     {
         public float x;
@@ -393,100 +374,10 @@ namespace UnityEngine
         public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
     }
 
-    [Serializable]
-    public struct GradientColorKey
-    {
-        public Color color;
-        public float time;
-
-        public GradientColorKey(Color col, float time) { color = col; this.time = time; }
-    }
-
-    [Serializable]
-    public struct GradientAlphaKey
-    {
-        public float alpha;
-        public float time;
-
-        public GradientAlphaKey(float alpha, float time) { this.alpha = alpha; this.time = time; }
-    }
-
-    /// <summary>Colour and alpha keys blended linearly, as Unity's Blend mode does.</summary>
+    /// <summary>A colour gradient as the inspector gives it; nothing here evaluates it.</summary>
     [Serializable]
     public class Gradient
     {
-        public GradientColorKey[] colorKeys = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };
-        public GradientAlphaKey[] alphaKeys = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
-
-        public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
-        {
-            this.colorKeys = colorKeys;
-            this.alphaKeys = alphaKeys;
-        }
-
-        public Color Evaluate(float time)
-        {
-            Color c = Color.white;
-            for (int i = 0; i < colorKeys.Length; i++)
-            {
-                if (i == 0 && time <= colorKeys[0].time) { c = colorKeys[0].color; break; }
-                if (i == colorKeys.Length - 1) { c = colorKeys[i].color; break; }
-                GradientColorKey k0 = colorKeys[i], k1 = colorKeys[i + 1];
-                if (time <= k1.time)
-                {
-                    c = Color.Lerp(k0.color, k1.color, k1.time > k0.time ? (time - k0.time) / (k1.time - k0.time) : 1f);
-                    break;
-                }
-            }
-            float a = 1f;
-            for (int i = 0; i < alphaKeys.Length; i++)
-            {
-                if (i == 0 && time <= alphaKeys[0].time) { a = alphaKeys[0].alpha; break; }
-                if (i == alphaKeys.Length - 1) { a = alphaKeys[i].alpha; break; }
-                GradientAlphaKey k0 = alphaKeys[i], k1 = alphaKeys[i + 1];
-                if (time <= k1.time)
-                {
-                    a = Mathf.Lerp(k0.alpha, k1.alpha, k1.time > k0.time ? (time - k0.time) / (k1.time - k0.time) : 1f);
-                    break;
-                }
-            }
-            return new Color(c.r, c.g, c.b, a);
-        }
-    }
-
-    [Serializable]
-    public struct Keyframe
-    {
-        public float time;
-        public float value;
-
-        public Keyframe(float time, float value) { this.time = time; this.value = value; }
-    }
-
-    /// <summary>Keys joined by straight lines (no tangents).</summary>
-    [Serializable]
-    public class AnimationCurve
-    {
-        public Keyframe[] keys;
-
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
-
-        public float Evaluate(float time)
-        {
-            if (keys.Length == 0)
-                return 0f;
-            if (time <= keys[0].time)
-                return keys[0].value;
-            for (int i = 1; i < keys.Length; i++)
-            {
-                if (time <= keys[i].time)
-                {
-                    Keyframe k0 = keys[i - 1], k1 = keys[i];
-                    return Mathf.LerpUnclamped(k0.value, k1.value, (time - k0.time) / (k1.time - k0.time));
-                }
-            }
-            return keys[keys.Length - 1].value;
-        }
     }
 
     public static class Random
