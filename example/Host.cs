@@ -116,9 +116,8 @@ namespace Example
         /// <summary>The ball passes through the targeted basket's hoop in the shot's direction.</summary>
         public static void Hoop()
         {
-            var game = UnityEngine.Object.FindObjectOfType<GameController>();
-            var ball = UnityEngine.Object.FindObjectOfType<Ball>();
-            if (game == null || ball == null)
+            var ball = BallInPlay(out var game);
+            if (ball == null)
             {
                 Console.WriteLine("No ball in play");
                 return;
@@ -146,14 +145,13 @@ namespace Example
         /// <summary>The ball lands: on the ground, or on the ceiling under reversed gravity.</summary>
         public static void Ground()
         {
-            var game = UnityEngine.Object.FindObjectOfType<GameController>();
-            var ball = UnityEngine.Object.FindObjectOfType<Ball>();
-            if (game == null || ball == null)
+            var ball = BallInPlay(out var game);
+            if (ball == null)
             {
                 Console.WriteLine("No ball in play");
                 return;
             }
-            var surface = Physics2D.gravity.y > 0f ? game.ceil.gameObject : game.ground.gameObject;
+            var surface = Surface(game);
             var ballCollider = ball.GetComponent<Collider2D>();
             var surfaceCollider = surface.GetComponent<Collider2D>();
             ball.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(surfaceCollider, ballCollider));
@@ -212,16 +210,29 @@ namespace Example
                 Print(transform.GetChild(i), text);
         }
 
+        /// <summary>The ball of the game in play, or null when none is.</summary>
+        private static Ball BallInPlay(out GameController game)
+        {
+            game = UnityEngine.Object.FindObjectOfType<GameController>();
+            var ball = UnityEngine.Object.FindObjectOfType<Ball>();
+            return game != null ? ball : null;
+        }
+
+        /// <summary>What the ball lands on: the ground, or the ceiling under reversed gravity.</summary>
+        private static GameObject Surface(GameController game)
+        {
+            return Physics2D.gravity.y > 0f ? game.ceil.gameObject : game.ground.gameObject;
+        }
+
         private static void LeaveGround()
         {
             if (!mBallOnGround)
                 return;
             mBallOnGround = false;
-            var game = UnityEngine.Object.FindObjectOfType<GameController>();
-            var ball = UnityEngine.Object.FindObjectOfType<Ball>();
-            if (game == null || ball == null)
+            var ball = BallInPlay(out var game);
+            if (ball == null)
                 return;
-            var surface = Physics2D.gravity.y > 0f ? game.ceil.gameObject : game.ground.gameObject;
+            var surface = Surface(game);
             surface.SendMessage("OnCollisionExit2D", new Collision2D(ball.GetComponent<Collider2D>(), surface.GetComponent<Collider2D>()), SendMessageOptions.DontRequireReceiver);
         }
     }

@@ -178,18 +178,11 @@ namespace Tests
             Play.AtHome();
             AppHelpers.RequestReview(10);
             for (var i = 0; i < 25; i++)
-                Player.Instance.TrackPlayedGame(new GameConfig(), Played(i == 0 ? 40 : 1));
+                Player.Instance.TrackPlayedGame(new GameConfig(), Play.Result(new GameConfig(), i == 0 ? 40 : 1));
             AppHelpers.RequestReview(29);
             Assert.DoesNotContain("requestReview", Play.Printed);
             AppHelpers.RequestReview(30);
             Assert.Contains("requestReview", Play.Printed);
-        }
-
-        private static GameResult Played(int score)
-        {
-            var result = new GameResult(new GameConfig(), 0);
-            result.IncrementScore(score);
-            return result;
         }
 
         [Fact]

@@ -15,23 +15,14 @@ namespace Tests
             Play.NewPlayer();
         }
 
-        private static GameResult Played(GameConfig config, int score, int previousHighscore = 0)
-        {
-            var result = new GameResult(config, previousHighscore);
-            result.TickStart();
-            result.IncrementScore(score);
-            result.FlagGameOver(false);
-            return result;
-        }
-
         [Fact]
         public void PlayerKeepsTheBestEndlessScoreAndCountsEndlessGamesOnly()
         {
             var player = Player.Instance;
-            player.TrackPlayedGame(new GameConfig(), Played(new GameConfig(), 12));
-            player.TrackPlayedGame(new GameConfig(), Played(new GameConfig(), 7, 12));
+            player.TrackPlayedGame(new GameConfig(), Play.Result(new GameConfig(), 12));
+            player.TrackPlayedGame(new GameConfig(), Play.Result(new GameConfig(), 7, 12));
             var mission = MissionLoader.Instance.GetMission(0);
-            player.TrackPlayedGame(new GameConfig(mission), Played(new GameConfig(mission), 40, 12));
+            player.TrackPlayedGame(new GameConfig(mission), Play.Result(new GameConfig(mission), 40, 12));
 
             Assert.Equal(12, player.GetBestScore());
             Assert.Equal(2, player.EndlessGamesCount);
@@ -44,11 +35,11 @@ namespace Tests
         [Fact]
         public void XPComesFromTheScoreOrTheMissionReward()
         {
-            var endless = Played(new GameConfig(), 9);
+            var endless = Play.Result(new GameConfig(), 9);
             Assert.Equal(9, Player.Instance.GetXPFromScore(endless));
 
             var mission = MissionLoader.Instance.GetMission(0);
-            var missionResult = Played(new GameConfig(mission), 30);
+            var missionResult = Play.Result(new GameConfig(mission), 30);
             missionResult.SetXPReward(mission.reward.quantity);
             Assert.Equal(mission.reward.quantity, Player.Instance.GetXPFromScore(missionResult));
 

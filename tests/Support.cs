@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using App.Models;
 using Example;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -59,6 +60,16 @@ namespace Tests
         public static string Screen()
         {
             return Host.Run("screen");
+        }
+
+        /// <summary>A played game of that mode and score, ended.</summary>
+        public static GameResult Result(GameConfig config, int score, int previousHighscore = 0)
+        {
+            var result = new GameResult(config, previousHighscore);
+            result.TickStart();
+            result.IncrementScore(score);
+            result.FlagGameOver(false);
+            return result;
         }
 
         public static T Find<T>() where T : UnityEngine.Object
