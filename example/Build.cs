@@ -69,6 +69,15 @@ namespace Example
             return Resources.Load<AudioClip>(name);
         }
 
+        /// <summary>An audio source with its clip, played by the code, not on awake.</summary>
+        public static AudioSource Sound(GameObject go, string clip)
+        {
+            var source = go.AddComponent<AudioSource>();
+            source.clip = Clip(clip);
+            source.playOnAwake = false;
+            return source;
+        }
+
         /// <summary>The root of a prefab asset: its objects wake only in their instances.</summary>
         public static GameObject Prefab(string name, bool ui = false)
         {

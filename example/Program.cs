@@ -1,10 +1,11 @@
 using System;
+using UnityEngine;
 
 namespace Example
 {
     /// <summary>
     /// Starts the game as the engine would and reads the player's commands from standard input,
-    /// one a line, until the input ends.
+    /// one a line, until the input ends or the game quits.
     /// </summary>
     public static class Program
     {
@@ -13,7 +14,7 @@ namespace Example
             Host.Start();
 
             string line;
-            while ((line = Console.ReadLine()) != null)
+            while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
                 Host.Run(line);
         }
     }

@@ -212,7 +212,7 @@ namespace Example
             var ground = World<Ground>("Ground");
             ground.gameObject.AddComponent<BoxCollider2D>();
             ground.gameObject.AddComponent<SpriteRenderer>().sprite = Build.Sprite("ground");
-            ground.gameObject.AddComponent<AudioSource>().clip = Build.Clip("ground.bounce");
+            Build.Sound(ground.gameObject, "ground.bounce");
             ground.colliderHeight = 1f;
             game.ground = ground;
 
@@ -228,7 +228,7 @@ namespace Example
             game.comboPanelRight = MakeCombo("RightCombo", backgroundCanvas.transform);
 
             var tapHandler = World<TapHandler>("TapHandler");
-            tapHandler.gameObject.AddComponent<AudioSource>().clip = Build.Clip("tap");
+            Build.Sound(tapHandler.gameObject, "tap");
             tapHandler.impulseForce = new Vector2(2.5f, 9f);
             tapHandler.effectPrefab = sTapEffectPrefab;
             game.tapHandler = tapHandler;
@@ -281,20 +281,20 @@ namespace Example
 
             var hoop = Build.Object("Hoop", basket.transform);
             hoop.AddComponent<Hoop>();
-            hoop.AddComponent<AudioSource>().clip = Build.Clip("hoop.hit");
+            Build.Sound(hoop, "hoop.hit");
             hoop.AddComponent<CircleCollider2D>().enabled = false;
             hoop.AddComponent<CircleCollider2D>().enabled = false;
             basket.hoop = hoop;
 
             var backPanel = Build.Object("BackPanel", basket.transform);
             backPanel.AddComponent<Backboard>();
-            backPanel.AddComponent<AudioSource>().clip = Build.Clip("backboard.hit");
+            Build.Sound(backPanel, "backboard.hit");
             backPanel.AddComponent<BoxCollider2D>().enabled = false;
             basket.backPanel = backPanel;
 
             detector = World<BallDetector>("BallDetector", basket.transform);
             detector.gameObject.AddComponent<ParticleSystem>();
-            detector.gameObject.AddComponent<AudioSource>().clip = Build.Clip("swish");
+            Build.Sound(detector.gameObject, "swish");
             var trigger = detector.gameObject.AddComponent<BoxCollider2D>();
             trigger.isTrigger = true;
             trigger.enabled = false;

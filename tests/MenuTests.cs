@@ -215,28 +215,20 @@ namespace Tests
         public void SoundsPlayUnlessMutedAndTheGameCuesReachTheAmbientSound()
         {
             Play.AtHome();
-            EngineHost.LogAudio = true;
-            try
-            {
-                SoundManager.Instance.Play("click");
-                SoundManager.Instance.ToggleMute(false);
-                SoundManager.Instance.Play("click");
-                var plays = Play.Printed.Split('\n').Where(line => line.Contains("play one shot")).ToArray();
-                Assert.DoesNotContain("(silent)", plays[plays.Length - 2]);
-                Assert.Contains("(silent)", plays[plays.Length - 1]);
-                SoundManager.Instance.ToggleMute(false);
+            SoundManager.Instance.Play("click");
+            SoundManager.Instance.ToggleMute(false);
+            SoundManager.Instance.Play("click");
+            var plays = Play.Printed.Split('\n').Where(line => line.Contains("play one shot")).ToArray();
+            Assert.DoesNotContain("(silent)", plays[plays.Length - 2]);
+            Assert.Contains("(silent)", plays[plays.Length - 1]);
+            SoundManager.Instance.ToggleMute(false);
 
-                Play.Run("click SoloplayerButton", "wait 1", "tap", "hoop", "hoop", "hoop");
-                var ambient = AmbientSound.Instance;
-                Assert.StartsWith("fireball", ambient.miscellaneousSource.clip.name);
-                Assert.True(ambient.miscellaneousSource.isPlaying);
-                Play.Run("wait 11");
-                Assert.Equal(ambient.buzzerClip, ambient.miscellaneousSource.clip);
-            }
-            finally
-            {
-                EngineHost.LogAudio = false;
-            }
+            Play.Run("click SoloplayerButton", "wait 1", "tap", "hoop", "hoop", "hoop");
+            var ambient = AmbientSound.Instance;
+            Assert.StartsWith("fireball", ambient.miscellaneousSource.clip.name);
+            Assert.True(ambient.miscellaneousSource.isPlaying);
+            Play.Run("wait 11");
+            Assert.Equal(ambient.buzzerClip, ambient.miscellaneousSource.clip);
         }
     }
 }

@@ -397,16 +397,30 @@ namespace UnityEngine
         public static float volume { get; set; } = 1f;
     }
 
-    /// <summary>No sound: isPlaying is true from Play until Stop or Pause. EngineHost.LogAudio prints the plays.</summary>
+    /// <summary>
+    /// No sound: plays, stops and the muting of a playing source are printed as "[Audio] ..." lines;
+    /// isPlaying is true from Play until Stop.
+    /// </summary>
     public class AudioSource : Behaviour
     {
         [NonSerialized] private bool mPlaying;
+        [NonSerialized] private bool mAwoken;
+        [NonSerialized] private bool mMute;
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
+        public bool mute
+        {
+            get { return mMute; }
+            set
+            {
+                if (mPlaying && mMute != value)
+                    Console.WriteLine("[Audio] " + name + (value ? " muted " : " unmuted ") + (clip != null ? clip.name : "(no clip)"));
+                mMute = value;
+            }
+        }
         public bool playOnAwake { get; set; } = true;
         public bool isPlaying { get { return mPlaying; } }
 
@@ -423,14 +437,26 @@ namespace UnityEngine
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { Report("play one shot", clip, volume * volumeScale); }
-        public void Stop() { mPlaying = false; }
+        public void Stop()
+        {
+            mPlaying = false;
+            Report("stop", clip, volume);
+        }
+
+        /// <summary>Called by EngineHost when its object is first active: plays its clip if playOnAwake, as the engine does.</summary>
+        internal void Wake()
+        {
+            if (mAwoken)
+                return;
+            mAwoken = true;
+            if (playOnAwake && enabled && clip != null)
+                Play();
+        }
         public void Pause() { mPlaying = false; }
         public void UnPause() { mPlaying = true; }
 
         private void Report(string what, AudioClip played, float level)
         {
-            if (!EngineHost.LogAudio)
-                return;
             bool silent = mute || level <= 0f || AudioListener.volume <= 0f;
             Console.WriteLine("[Audio] " + name + " " + what + " " + (played != null ? played.name : "(no clip)") + (silent ? " (silent)" : ""));
         }

@@ -1,7 +1,7 @@
 // Stand-in for the Unity player loop (the engine cannot be had here): EngineHost runs frames in
 // Unity's order and calls the MonoBehaviour messages found by reflection; it also instantiates,
 // destroys and finds objects. Time and Input are fed by it. Host API: Step, Reset, NewPrefab,
-// SendApplicationPause, QuitRequested, LogAudio.
+// SendApplicationPause, QuitRequested.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -38,9 +38,6 @@ namespace UnityEngine
 
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
-
-        /// <summary>When set, AudioSource plays are printed as "[Audio] ..." lines (off by default).</summary>
-        public static bool LogAudio { get; set; }
 
         // MARK: - Host API
 
@@ -185,6 +182,8 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour b)
                     Sync(b);
+                else if (c is AudioSource source && go.activeInHierarchy)
+                    source.Wake();
             }
             if (!go.activeInHierarchy)
                 StopCoroutines(c => c.mOwner.mGameObject == go);
