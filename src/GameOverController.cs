@@ -172,7 +172,7 @@ public class GameOverController : MonoBehaviour {
 		if ((mCountXPAdded + increment) > mCountXPToAdd) {
 			increment			       = (mCountXPToAdd - mCountXPAdded);
 		}
-		else if ((mCurrentXP + increment) > mThresholdXP) {
+		if ((mCurrentXP + increment) > mThresholdXP) {
 			increment			       = (mThresholdXP - mCurrentXP);
 		}
 

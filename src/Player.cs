@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// The player's data and settings, kept in player prefs. Progress keys (best score, XP, endless
-/// games, tutorial, no-ads) are also kept in the cloud key-value store.
+/// games, tutorial) are also kept in the cloud key-value store.
 /// </summary>
 public class Player : Singleton<Player>
 {
@@ -29,7 +29,7 @@ public class Player : Singleton<Player>
     private const string kPrefsTotalChancesKey = "player.totals.chances";
 
     private static readonly string[] kCloudIntKeys = { kPrefsBestScoreKey, kPrefsXPCountKey, kPrefsEndlessGamesCountKey };
-    private static readonly string[] kCloudBoolKeys = { kPrefsTutoSeenKey, kPrefsNoAdsKey };
+    private static readonly string[] kCloudBoolKeys = { kPrefsTutoSeenKey };
 
     public delegate void NoArgEvent();
     public delegate void IntEvent(int value);
@@ -174,7 +174,7 @@ public class Player : Singleton<Player>
     }
 
     /// <summary>
-    /// The best score of the endless games.
+    /// The best score of all the games.
     /// </summary>
     public int GetBestScore()
     {
@@ -207,21 +207,21 @@ public class Player : Singleton<Player>
 
     /// <summary>
     /// Runs before the game over is sent to analytics, which read the best score and the endless
-    /// games count it updates. Only endless games count as games and set the best score; every
-    /// game adds to the totals behind the achievements.
+    /// games count it updates. Every game may set the best score and adds to the totals behind the
+    /// achievements; only endless games count as games and reach the leaderboard.
     /// </summary>
     public void TrackPlayedGame(GameConfig config, GameResult result)
     {
         var social = SocialManager.Instance;
 
+        if (result.Score > GetBestScore())
+        {
+            mStorage.SetInt(kPrefsBestScoreKey, result.Score);
+        }
+
         if (config.Mode == GameConfig.GameMode.Endless)
         {
             mStorage.SetInt(kPrefsEndlessGamesCountKey, EndlessGamesCount + 1);
-
-            if (result.Score > GetBestScore())
-            {
-                mStorage.SetInt(kPrefsBestScoreKey, result.Score);
-            }
 
             social.PublishHighscore(result.Score);
             social.UnlockAchievement_Score(result.Score);
@@ -287,13 +287,6 @@ public class Player : Singleton<Player>
             return;
         }
 
-        if (key == kPrefsNoAdsKey)
-        {
-            ActivateNoAds();
-        }
-        else
-        {
-            SetBool(key, true);
-        }
+        SetBool(key, true);
     }
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using App.Appendix;
 using App.Models;
@@ -22,16 +23,18 @@ namespace Tests
         {
             Play.NewPlayer();
             Player.Instance.TutoSeen = true;
-            Player.Instance.TrackPlayedGame(new GameConfig(), new GameResult(new GameConfig(), 0));
+            // No gift on this Home: it would unlock a skin.
+            Player.Instance.AlreadyHaveChristmasGift = true;
+            Player.Instance.TrackPlayedGame(new GameConfig(), Play.Result(new GameConfig(), 12));
             EngineHost.Reset();
             var home = Play.Start("wait 1", "screen");
-            Assert.Contains("label HighscoreLabel: Best <font=\"Blocks SDF\"><size=30><color=#FFFFFF>0", home);
+            Assert.Contains("label HighscoreLabel: Best <font=\"Blocks SDF\"><size=30><color=#FFFFFF>12", home);
             foreach (var button in new[] { "SoloplayerButton", "MissionsButton", "BallsButton", "LeaderboardsButton", "AchievementsButton", "NoAdsButton", "SettingsButton" })
                 Assert.Contains("button " + button, home);
             Assert.Contains("[Ads] banner shown", Play.Printed);
 
             // A skin not used yet shows the badge.
-            Assert.Equal(BallsManager.Instance.HaveBallsUnused(), home.Contains("label BallsBadgeLabel"));
+            Assert.DoesNotContain("BallsBadgeLabel", home);
             BallsManager.Instance.UnlockBall(BallsManager.Instance.ballSkinList.list[1].identifier, false);
             Assert.Contains("label BallsBadgeLabel", Play.Screen());
 
@@ -44,7 +47,9 @@ namespace Tests
         public void AMissionPlaysInItsEnvironmentAndPaysItsRewardOnce()
         {
             Play.AtHome();
+            var banners = Count(Play.Printed, "[Ads] banner shown");
             Play.Run("click MissionsButton", "wait 1");
+            Assert.Equal(banners + 1, Count(Play.Printed, "[Ads] banner shown"));
             var game = Play.Run("click MissionCell#4", "wait 1", "screen");
             Assert.Contains("label InstructionsLabel: Score 3 swish shots in 40 seconds, upside down.", game);
             Assert.Equal(0.5f, Time.timeScale);
@@ -59,6 +64,7 @@ namespace Tests
             var mission = MissionLoader.Instance.GetMission(3);
             Assert.True(MissionLoader.Instance.HasBeenAchieved(mission));
             Assert.Equal(mission.reward.quantity, Player.Instance.XPCount);
+            Assert.Equal(14, Player.Instance.GetBestScore());
 
             // Played again, it pays nothing.
             Play.Run("click MissionCell#4", "wait 1", "tap", "hoop", "hoop", "hoop", "wait 15");
@@ -88,22 +94,24 @@ namespace Tests
         {
             Play.AtHome();
             var skins = BallsManager.Instance.ballSkinList.list;
-            Player.Instance.AddXP(skins[1].xpThreshold);
+            // The first skin won by XP that looks unlike the default ball.
+            var other = skins.FindIndex(skin => skin.xpThreshold > 0 && skin.ballPrefab != skins[0].ballPrefab);
+            Player.Instance.AddXP(skins[other].xpThreshold);
             BallsManager.Instance.UnlockBallSkinsIfNecessary();
             var balls = Play.Run("click BallsButton", "wait 1", "screen");
             Assert.Contains("label StateLabel: " + Localizer.String("common.selected"), balls);
 
-            Play.Run("click BallCell#2", "click SelectButton");
-            Assert.Equal(skins[1], BallsManager.Instance.GetSelectedBall());
+            Play.Run("click BallCell#" + (other + 1), "click SelectButton");
+            Assert.Equal(skins[other], BallsManager.Instance.GetSelectedBall());
 
-            Play.Run("click BallCell#3", "click BuyButton", "wait 0.5");
+            Play.Run("click BallCell#" + (other + 2), "click BuyButton", "wait 0.5");
             Assert.Contains("label LoaderLabel", Play.Screen());
             Play.Run("wait 1");
             Assert.Contains("label NotificationLabel: Purchase failed.", Play.Screen());
-            Assert.False(BallsManager.Instance.BallIsUnlocked(skins[2].identifier));
+            Assert.False(BallsManager.Instance.BallIsUnlocked(skins[other + 1].identifier));
 
             Play.Run("click BackButton", "wait 1", "click SoloplayerButton", "wait 1");
-            Assert.Equal(skins[1].ballPrefab.name + "(Clone)", Play.Find<Ball>().name);
+            Assert.Equal(skins[other].ballPrefab.name + "(Clone)", Play.Find<Ball>().name);
         }
 
         [Fact]
@@ -196,6 +204,13 @@ namespace Tests
             Play.Run("background");
             Assert.Equal(before + 2, Count(Play.Printed, "[CloudKVStorage] Editor not supported: synchronize"));
             Assert.Contains("[Facebook] ActivateApp", Play.Printed);
+
+            // What the cloud reports: the progress keys are merged, no-ads only comes from the store.
+            var cloud = typeof(BriteTix.CloudKVStorage);
+            cloud.GetMethod("HandleIntCallback", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { 50, "player.highscore" });
+            cloud.GetMethod("HandleBoolCallback", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { true, "player.noads" });
+            Assert.Equal(50, Player.Instance.GetBestScore());
+            Assert.False(Player.Instance.NoAdsEnabled);
         }
 
         [Fact]
@@ -215,6 +230,7 @@ namespace Tests
         public void SoundsPlayUnlessMutedAndTheGameCuesReachTheAmbientSound()
         {
             Play.AtHome();
+            Assert.Contains("[Audio] Crowd play crowd", Play.Printed);
             SoundManager.Instance.Play("click");
             SoundManager.Instance.ToggleMute(false);
             SoundManager.Instance.Play("click");
@@ -229,6 +245,8 @@ namespace Tests
             Assert.True(ambient.miscellaneousSource.isPlaying);
             Play.Run("wait 11");
             Assert.Equal(ambient.buzzerClip, ambient.miscellaneousSource.clip);
+            Play.Run("hoop");
+            Assert.Contains("[Audio] Miscellaneous stop buzzer", Play.Printed);
         }
     }
 }

@@ -15,6 +15,19 @@ namespace Tests
             return screen.Split('\n').First(line => line.Contains("label ScoreLabel:")).Split(':')[1].Trim();
         }
 
+        /// <summary>The ball hits the rim three times: its next basket scores 1.</summary>
+        private static void RimHits()
+        {
+            var ball = Play.Find<Ball>();
+            for (var i = 0; i < 3; i++)
+                ball.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(null, ball.GetComponent<Collider2D>()));
+        }
+
+        private static string LastBannerLine()
+        {
+            return Play.Printed.Split('\n').Last(line => line.StartsWith("[Ads] banner"));
+        }
+
         /// <summary>From Home: a new endless game with its first shot.</summary>
         private static void NewGame()
         {
@@ -34,7 +47,12 @@ namespace Tests
             Assert.False(Player.Instance.TutoSeen);
             Assert.StartsWith("scene Home", Play.Run("screen"));
 
-            Play.Run("click SoloplayerButton", "wait 1", "tap", "hoop", "hoop", "ground", "wait 11", "click SkipButton");
+            // A clean basket for 2, one after three rim hits for 1, a clean one for 2.
+            Play.Run("click SoloplayerButton", "wait 1", "tap", "hoop", "wait 0.5");
+            RimHits();
+            Play.Run("hoop", "wait 0.5", "tap", "hoop", "wait 0.5");
+            Assert.Equal("5", Score(Play.Screen()));
+            Play.Run("ground", "wait 11", "click SkipButton");
             Assert.StartsWith("scene GameOver", Play.Run("wait 1", "screen"));
             Assert.True(Player.Instance.TutoSeen);
             EngineHost.Reset();
@@ -49,11 +67,9 @@ namespace Tests
             Assert.Equal(new[] { "2", "6", "14", "22" }, scores);
             Assert.Equal(Ball.Mode.Fire, Play.Find<Ball>().BallMode);
 
-            var ball = Play.Find<Ball>();
-            for (var i = 0; i < 3; i++)
-                ball.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(null, ball.GetComponent<Collider2D>()));
+            RimHits();
             Assert.Equal("23", Score(Play.Run("hoop", "wait 0.5", "screen")));
-            Assert.Equal(Ball.Mode.Normal, ball.BallMode);
+            Assert.Equal(Ball.Mode.Normal, Play.Find<Ball>().BallMode);
         }
 
         [Fact]
@@ -85,27 +101,40 @@ namespace Tests
         }
 
         [Fact]
-        public void TheEndlessClockAndBasketsFollowTheScore()
+        public void TheBasketChangesSideAndItsClockAndMovementFollowTheScore()
         {
-            var coordinator = new EndlessModeCoordinator();
-            var result = new GameResult(new GameConfig(), 0);
-            var times = new[] { 25, 26, 51, 101, 151, 201 }.Select(points =>
+            NewGame();
+            var game = Play.Find<GameController>();
+            var sides = Enumerable.Range(0, 21).Select(i =>
             {
-                var r = new GameResult(new GameConfig(), 0);
-                r.IncrementScore(points);
-                return coordinator.GetCountdownTime(r);
-            });
-            Assert.Equal(new[] { 10f, 8f, 6f, 4f, 2.5f, 2f }, times);
-            Assert.Equal(App.Models.Environment.BasketMovement.None, coordinator.GetBasketMovement(result));
-            result.IncrementScore(150);
-            Assert.Equal(App.Models.Environment.BasketMovement.Vertical, coordinator.GetBasketMovement(result));
+                Play.Run("hoop", "wait 0.5");
+                return game.leftBallDetector.GetComponent<Collider2D>().enabled;
+            }).ToArray();
+            Assert.Equal(Enumerable.Range(0, 21).Select(i => i % 2 == 0), sides);
+            Assert.Equal("158", Score(Play.Screen()));
+
+            // From 150 points the basket always moves.
+            var basket = sides[20] ? game.leftBasket : game.rightBasket;
+            var height = basket.transform.position.y;
+            Play.Run("wait 0.5");
+            Assert.NotEqual(height, basket.transform.position.y);
+
+            // 2.5 s a shot above 150 points.
+            Play.Run("ground", "wait 1");
+            Assert.DoesNotContain("SkipButton", Play.Screen());
+            Assert.Contains("button SkipButton", Play.Run("wait 1", "screen"));
         }
 
         [Fact]
         public void PauseStopsTheClockPlayResumesItAndExitCancelsTheGame()
         {
             NewGame();
-            Play.Run("hoop", "ground", "click PauseButton", "wait 20");
+            // Before the first basket there is no clock to resume.
+            Play.Run("ground", "click PauseButton", "click PlayButton", "wait 15");
+            Assert.StartsWith("scene Game", Play.Screen());
+            Assert.DoesNotContain("SkipButton", Play.Screen());
+
+            Play.Run("tap", "hoop", "ground", "click PauseButton", "wait 20");
             Assert.Contains("button ExitButton", Play.Run("screen"));
             Assert.DoesNotContain("ExitButton", Play.Run("click PlayButton", "wait 1", "screen"));
             Assert.StartsWith("scene Game", Play.Run("wait 5", "screen"));
@@ -143,8 +172,10 @@ namespace Tests
         public void TheGameOverShowsTheScoreAndXPAndOffersDoubleXPThenGoesHome()
         {
             NewGame();
+            Assert.Equal("[Ads] banner hidden", LastBannerLine());
             Player.Instance.LastInterstitialTimestamp = PRUtils.GetUnixTimestamp() - 3600;
             Play.Run("hoop", "hoop", "ground", "wait 11", "click SkipButton", "wait 4");
+            Assert.Equal("[Ads] banner shown", LastBannerLine());
             var screen = Play.Run("screen");
             Assert.Contains("label ScoreLabel: 6", screen);
             Assert.Contains("label CurrentXPLabel: 6", screen);
@@ -161,10 +192,12 @@ namespace Tests
         public void XPThatReachesASkinOffersItAndTheInterstitialKeepsItsSpacing()
         {
             NewGame();
-            Player.Instance.AddXP(196);
-            Play.Run("hoop", "hoop", "ground", "wait 11", "click SkipButton", "wait 5");
+            // One XP short of the 500 skin: the bar's last step stops at the threshold.
+            Player.Instance.AddXP(499);
+            BallsManager.Instance.UnlockBallSkinsIfNecessary();
+            Play.Run("hoop", "ground", "wait 11", "click SkipButton", "wait 5");
             var skin = BallsManager.Instance.GetLastBallSkinUnlocked();
-            Assert.Equal(200, skin.xpThreshold);
+            Assert.Equal(500, skin.xpThreshold);
             Assert.Contains("button SelectBallButton", Play.Run("screen"));
             Play.Run("click SelectBallButton", "wait 2");
             Assert.Equal(skin, BallsManager.Instance.GetSelectedBall());
@@ -176,9 +209,10 @@ namespace Tests
         public void TheRatingPromptNeedsEnoughGamesAndAScoreNearTheBest()
         {
             Play.AtHome();
-            AppHelpers.RequestReview(10);
-            for (var i = 0; i < 25; i++)
+            for (var i = 0; i < 24; i++)
                 Player.Instance.TrackPlayedGame(new GameConfig(), Play.Result(new GameConfig(), i == 0 ? 40 : 1));
+            AppHelpers.RequestReview(40);
+            Player.Instance.TrackPlayedGame(new GameConfig(), Play.Result(new GameConfig(), 1));
             AppHelpers.RequestReview(29);
             Assert.DoesNotContain("requestReview", Play.Printed);
             AppHelpers.RequestReview(30);
@@ -193,7 +227,9 @@ namespace Tests
             config.Metadata[GameConfig.MetadataKey.Challenge] = new Challenge("Player", "Opponent");
             Bridge<GameConfig>.TransferTo(Transition.HomeToGame, config);
             SceneManager.LoadScene("Game");
-            Play.Run("wait 1", "tap", "hoop", "ground", "wait 29");
+            Play.Run("wait 1", "tap", "hoop");
+            Assert.Contains("label PlayerScoreLabel: 2", Play.Run("wait 0.5", "screen"));
+            Play.Run("ground", "wait 28.5");
             Assert.StartsWith("scene Game", Play.Run("screen"));
             Play.Run("wait 2");
             Assert.StartsWith("scene GameOver", Play.Run("wait 1", "screen"));
@@ -207,10 +243,11 @@ namespace Tests
             Play.Run("click SoloplayerButton", "wait 1");
             Assert.StartsWith("scene Home", Play.Run("back", "wait 1", "screen"));
 
-            Play.Run("click SoloplayerButton", "wait 1", "tap", "hoop", "click PauseButton", "wait 1");
-            // Back on the pause overlay plays on.
+            Play.Run("click SoloplayerButton", "wait 1", "tap", "click PauseButton", "wait 1");
+            // Back on the pause overlay plays on, with no clock before the first basket.
             Assert.DoesNotContain("ExitButton", Play.Run("back", "wait 1", "screen"));
-            Play.Run("ground", "wait 11");
+            Assert.DoesNotContain("SkipButton", Play.Run("wait 15", "screen"));
+            Play.Run("hoop", "ground", "wait 11");
             // Back on the chance overlay skips it.
             Assert.StartsWith("scene GameOver", Play.Run("back", "wait 1", "screen"));
 

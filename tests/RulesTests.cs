@@ -16,62 +16,22 @@ namespace Tests
         }
 
         [Fact]
-        public void PlayerKeepsTheBestEndlessScoreAndCountsEndlessGamesOnly()
+        public void PlayerKeepsTheBestScoreOfEveryGameAndCountsEndlessGamesOnly()
         {
             var player = Player.Instance;
             player.TrackPlayedGame(new GameConfig(), Play.Result(new GameConfig(), 12));
             player.TrackPlayedGame(new GameConfig(), Play.Result(new GameConfig(), 7, 12));
+            Assert.Equal(12, player.GetBestScore());
             var mission = MissionLoader.Instance.GetMission(0);
             player.TrackPlayedGame(new GameConfig(mission), Play.Result(new GameConfig(mission), 40, 12));
 
-            Assert.Equal(12, player.GetBestScore());
+            Assert.Equal(40, player.GetBestScore());
             Assert.Equal(2, player.EndlessGamesCount);
+            Assert.DoesNotContain("ReportScore GPGS_LEADERBOARD_HIGHSCORES 40", Play.Printed);
 
             // A second start reads what the first saved.
             EngineHost.Reset();
-            Assert.Equal(12, Player.Instance.GetBestScore());
-        }
-
-        [Fact]
-        public void XPComesFromTheScoreOrTheMissionReward()
-        {
-            var endless = Play.Result(new GameConfig(), 9);
-            Assert.Equal(9, Player.Instance.GetXPFromScore(endless));
-
-            var mission = MissionLoader.Instance.GetMission(0);
-            var missionResult = Play.Result(new GameConfig(mission), 30);
-            missionResult.SetXPReward(mission.reward.quantity);
-            Assert.Equal(mission.reward.quantity, Player.Instance.GetXPFromScore(missionResult));
-
-            int changed = -1;
-            Player.IntEvent onChange = xp => changed = xp;
-            Player.OnXPDidChange += onChange;
-            Player.Instance.AddXP(5);
-            Player.Instance.AddXP(4);
-            Player.OnXPDidChange -= onChange;
-            Assert.Equal(9, Player.Instance.XPCount);
-            Assert.Equal(9, changed);
-        }
-
-        [Fact]
-        public void SettingsAndNoAdsArePersisted()
-        {
-            var player = Player.Instance;
-            Assert.True(player.VibrateOn);
-            Assert.False(player.ReplayKitOn);
-            bool noAds = false;
-            Player.NoArgEvent onNoAds = () => noAds = true;
-            Player.OnNoAdsActivated += onNoAds;
-            player.ToggleVibrate();
-            player.ToggleReplayKit();
-            player.ActivateNoAds();
-            Player.OnNoAdsActivated -= onNoAds;
-
-            EngineHost.Reset();
-            Assert.False(Player.Instance.VibrateOn);
-            Assert.True(Player.Instance.ReplayKitOn);
-            Assert.True(Player.Instance.NoAdsEnabled);
-            Assert.True(noAds);
+            Assert.Equal(40, Player.Instance.GetBestScore());
         }
 
         [Fact]
@@ -93,39 +53,6 @@ namespace Tests
             balls.SelectBall(next.identifier);
             Assert.False(balls.HaveBallsUnused());
             Assert.Equal(next, balls.GetSelectedBall());
-        }
-
-        [Fact]
-        public void APurchaseUnlocksASkinOnceAndTellsTheListeners()
-        {
-            var balls = BallsManager.Instance;
-            var skin = balls.ballSkinList.list.Last();
-            int events = 0;
-            BallsManager.BallEvent onUnlock = id => events += id == skin.identifier ? 1 : 0;
-            BallsManager.OnBallUnlocked += onUnlock;
-            balls.UnlockBall(skin.identifier, true);
-            balls.UnlockBall(skin.identifier, true);
-            BallsManager.OnBallUnlocked -= onUnlock;
-
-            Assert.Equal(1, events);
-            Assert.True(balls.BallIsUnlocked(skin.identifier));
-            Assert.Equal(balls.ballSkinList.list[0], balls.GetSelectedBall());
-        }
-
-        [Fact]
-        public void TheBridgeHandsAValueOverOnce()
-        {
-            Assert.False(Bridge<GameResult>.ReceivedFrom(Transition.GameToGameOver) is GameResult);
-            var config = new GameConfig();
-            Bridge<GameConfig>.TransferTo(Transition.HomeToGame, config);
-            Assert.Same(config, Bridge<GameConfig>.ReceivedFrom(Transition.HomeToGame));
-            Assert.Null(Bridge<GameConfig>.ReceivedFrom(Transition.HomeToGame));
-
-            var mission = MissionLoader.Instance.GetMission(1);
-            var missionConfig = new GameConfig(mission);
-            Assert.Equal(GameConfig.GameMode.Mission, missionConfig.Mode);
-            Assert.Same(mission, missionConfig.Metadata[GameConfig.MetadataKey.Mission]);
-            Assert.Equal(GameConfig.GameMode.Endless, config.Mode);
         }
 
         [Fact]

@@ -17,6 +17,9 @@ namespace Tests
     {
         private static StringWriter sPrinted = new StringWriter();
 
+        /// <summary>The player's data of this test run, apart from any other run's.</summary>
+        private static readonly string sDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+
         /// <summary>What the game and the stand-ins printed since the player was made.</summary>
         public static string Printed { get { return sPrinted.ToString(); } }
 
@@ -26,7 +29,7 @@ namespace Tests
             // The prefabs are there before anything loads, as in the program.
             Scenes.Register();
             EngineHost.Reset();
-            PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "game-tests", "PlayerPrefs.json");
+            PlayerPrefs.FilePath = Path.Combine(sDataPath, "PlayerPrefs.json");
             PlayerPrefs.DeleteAll();
             typeof(RewardBasedVideoAd).GetField("mLoaded", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(RewardBasedVideoAd.Instance, false);
             sPrinted = new StringWriter();

@@ -311,7 +311,8 @@ namespace App.Controllers.Logic
                     }
                     else
                     {
-                        if (mTimeMode != TimeMode.Type.Timeless)
+                        // Before the first basket the clock has not started yet: it still waits for it.
+                        if (mTimeMode != TimeMode.Type.Timeless && !mShouldStartCountdownAfterNextDunk)
                             ResumeCountdown();
                     }
 
