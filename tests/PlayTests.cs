@@ -243,11 +243,11 @@ namespace Tests
             Play.Run("click SoloplayerButton", "wait 1");
             Assert.StartsWith("scene Home", Play.Run("back", "wait 1", "screen"));
 
-            Play.Run("click SoloplayerButton", "wait 1", "tap", "click PauseButton", "wait 1");
+            Play.Run("click SoloplayerButton", "wait 1", "tap", "ground", "click PauseButton", "wait 1");
             // Back on the pause overlay plays on, with no clock before the first basket.
             Assert.DoesNotContain("ExitButton", Play.Run("back", "wait 1", "screen"));
             Assert.DoesNotContain("SkipButton", Play.Run("wait 15", "screen"));
-            Play.Run("hoop", "ground", "wait 11");
+            Play.Run("tap", "hoop", "ground", "wait 11");
             // Back on the chance overlay skips it.
             Assert.StartsWith("scene GameOver", Play.Run("back", "wait 1", "screen"));
 
