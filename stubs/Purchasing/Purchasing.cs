@@ -8,17 +8,14 @@ using UnityEngine.Purchasing.Extension;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
+    public enum ProductType { NonConsumable = 1 }
 
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
 
-    public enum PurchaseFailureReason
-    {
-        PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid,
-        UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown
-    }
+    public enum PurchaseFailureReason { UserCancelled = 4, PaymentDeclined = 5 }
 
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    // The stand-in store never fails to initialise.
+    public enum InitializationFailureReason { }
 
     public class ProductDefinition
     {
@@ -39,7 +36,6 @@ namespace UnityEngine.Purchasing
     {
         public string localizedPriceString { get { return "$0.99"; } }
         public string localizedTitle { get; }
-        public string localizedDescription { get { return ""; } }
         public string isoCurrencyCode { get { return "USD"; } }
         public decimal localizedPrice { get { return 0.99m; } }
 
@@ -54,7 +50,6 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition { get; }
         public ProductMetadata metadata { get; }
         public bool availableToPurchase { get { return true; } }
-        public bool hasReceipt { get { return receipt != null; } }
         public string receipt { get; internal set; }
         public string transactionID { get; internal set; }
 

@@ -6,7 +6,7 @@ namespace TapticPlugin
 {
     public enum ImpactFeedback { Light, Medium, Heavy }
 
-    public enum NotificationFeedback { Success, Warning, Error }
+    public enum NotificationFeedback { Warning = 1 }
 
     public static class TapticManager
     {

@@ -24,7 +24,6 @@ namespace UnityEngine
         internal static bool IsNull(Object o) { return (object)o == null || o.mDestroyed; }
 
         // A destroyed object compares equal to null, as in Unity.
-        public static implicit operator bool(Object exists) { return !IsNull(exists); }
         public static bool operator ==(Object a, Object b)
         {
             bool aNull = IsNull(a), bNull = IsNull(b);
@@ -71,11 +70,6 @@ namespace UnityEngine
             return EngineHost.Instantiate(original, parent, false, false, Vector3.zero, Quaternion.identity);
         }
 
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return EngineHost.Instantiate(original, parent, worldPositionStays, false, Vector3.zero, Quaternion.identity);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return EngineHost.Instantiate(original, null, false, true, position, rotation);
@@ -119,8 +113,6 @@ namespace UnityEngine
 
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, new Transform()) { }
 
         public GameObject(string name, params Type[] components)
@@ -146,8 +138,6 @@ namespace UnityEngine
         public string tag { get { return mTag; } set { mTag = value; } }
 
         public bool CompareTag(string tag) { return mTag == tag; }
-
-        public bool activeSelf { get { return mActiveSelf; } }
 
         public bool activeInHierarchy
         {
@@ -307,9 +297,7 @@ namespace UnityEngine
         public GameObject gameObject { get { return mGameObject; } }
         public Transform transform { get { return mGameObject.mTransform; } }
         public override string name { get { return mGameObject.name; } set { mGameObject.name = value; } }
-        public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
 
-        public bool CompareTag(string tag) { return mGameObject.CompareTag(tag); }
         public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
@@ -357,30 +345,13 @@ namespace UnityEngine
             EngineHost.AddInvoke(this, methodName, time, repeatRate);
         }
 
-        public void CancelInvoke() { EngineHost.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }
-        public bool IsInvoking() { return EngineHost.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return EngineHost.IsInvoking(this, methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
         public void StopCoroutine(Coroutine routine) { EngineHost.StopCoroutine(routine); }
-        public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutine(this, routine); }
-        public void StopAllCoroutines() { EngineHost.StopCoroutine(this, null); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
-            EngineHost.AwakeAsset(so);
-            return so;
-        }
-    }
+    public class ScriptableObject : Object { }
 
     /// <summary>Keeps local values; world values compose the parents' position, rotation and scale.</summary>
     public class Transform : Component, IEnumerable
@@ -403,7 +374,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return mLocalPosition; } set { mLocalPosition = value; } }
         public Quaternion localRotation { get { return mLocalRotation; } set { mLocalRotation = value; } }
         public Vector3 localScale { get { return mLocalScale; } set { mLocalScale = value; } }
-        public Vector3 localEulerAngles { get { return mLocalRotation.eulerAngles; } set { mLocalRotation = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -417,7 +387,6 @@ namespace UnityEngine
             set { mLocalRotation = mParent == null ? value : Quaternion.Inverse(mParent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 point)
@@ -440,17 +409,6 @@ namespace UnityEngine
         public void Rotate(Vector3 axis, float angle) { mLocalRotation = mLocalRotation * Quaternion.AngleAxis(angle, axis); }
 
         public Transform parent { get { return mParent; } set { SetParent(value); } }
-
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.mParent != null)
-                    t = t.mParent;
-                return t;
-            }
-        }
 
         public void SetParent(Transform parent) { SetParent(parent, true); }
 
@@ -475,19 +433,6 @@ namespace UnityEngine
 
         public Transform GetChild(int index) { return mChildren[index]; }
 
-        /// <summary>A direct child by name, or a path of names separated by '/'.</summary>
-        public Transform Find(string n)
-        {
-            Transform current = this;
-            foreach (string part in n.Split('/'))
-            {
-                current = current.mChildren.Find(c => c.mGameObject.name == part);
-                if (current == null)
-                    return null;
-            }
-            return current;
-        }
-
         public IEnumerator GetEnumerator() { return mChildren.ToArray().GetEnumerator(); }
     }
 
@@ -495,9 +440,6 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         [NonSerialized] private Vector2 mSizeDelta = new Vector2(100f, 100f);
-        [NonSerialized] private Vector2 mAnchorMin = new Vector2(0.5f, 0.5f);
-        [NonSerialized] private Vector2 mAnchorMax = new Vector2(0.5f, 0.5f);
-        [NonSerialized] private Vector2 mPivot = new Vector2(0.5f, 0.5f);
 
         internal RectTransform() { }
 
@@ -507,9 +449,6 @@ namespace UnityEngine
             if (source is RectTransform rt)
             {
                 mSizeDelta = rt.mSizeDelta;
-                mAnchorMin = rt.mAnchorMin;
-                mAnchorMax = rt.mAnchorMax;
-                mPivot = rt.mPivot;
             }
         }
 
@@ -521,14 +460,6 @@ namespace UnityEngine
 
         public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
         public Vector2 sizeDelta { get { return mSizeDelta; } set { mSizeDelta = value; } }
-        public Vector2 anchorMin { get { return mAnchorMin; } set { mAnchorMin = value; } }
-        public Vector2 anchorMax { get { return mAnchorMax; } set { mAnchorMax = value; } }
-        public Vector2 pivot { get { return mPivot; } set { mPivot = value; } }
-
-        public Rect rect
-        {
-            get { return new Rect(-mPivot.x * mSizeDelta.x, -mPivot.y * mSizeDelta.y, mSizeDelta.x, mSizeDelta.y); }
-        }
     }
 
     public class YieldInstruction { }

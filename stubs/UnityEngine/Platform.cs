@@ -7,15 +7,8 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
         OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
         IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16,
-        WebGLPlayer = 17,
         tvOS = 31,
     }
 
@@ -46,8 +39,6 @@ namespace UnityEngine
 
         public static int targetFrameRate { get; set; } = -1;
         public static string identifier { get { return "io.teltavio.dunkz"; } }
-        public static string version { get { return "1.0"; } }
-        public static bool isEditor { get { return false; } }
 
         /// <summary>The environment variable GAME_DATA_PATH when set, else ~/.local/share/Game.</summary>
         public static string persistentDataPath
@@ -71,8 +62,6 @@ namespace UnityEngine
             Console.WriteLine("[Application] Quit");
             EngineHost.SendApplicationQuit();
         }
-
-        public static void OpenURL(string url) { Console.WriteLine("[Application] OpenURL " + url); }
     }
 
     public static class Screen
@@ -87,7 +76,6 @@ namespace UnityEngine
         public static bool isDebugBuild { get { return false; } }
 
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }

@@ -27,9 +27,6 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         internal AudioClip() { }
-
-        /// <summary>Seconds; zero for the blank clips Resources gives.</summary>
-        public float length { get; internal set; }
     }
 
     /// <summary>The scene's camera is the active Camera on the object tagged "MainCamera".</summary>
@@ -81,7 +78,6 @@ namespace UnityEngine
         private Material mSharedMaterial;
         [NonSerialized] private bool mOwnsMaterial;
 
-        public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
 
@@ -113,8 +109,6 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
         public Vector2 size { get; set; } = Vector2.one;
 
         public override Bounds bounds
@@ -127,23 +121,10 @@ namespace UnityEngine
         }
     }
 
-    public class MeshRenderer : Renderer { }
-
     public class SkinnedMeshRenderer : Renderer { }
-
-    public enum RenderMode
-    {
-        ScreenSpaceOverlay,
-        ScreenSpaceCamera,
-        WorldSpace,
-    }
 
     public class Canvas : Behaviour
     {
-        public RenderMode renderMode { get; set; }
-        public Camera worldCamera { get; set; }
-        public bool overrideSorting { get; set; }
-        public int sortingOrder { get; set; }
         public float scaleFactor { get; set; } = 1f;
     }
 
@@ -159,14 +140,11 @@ namespace UnityEngine
         private float mAlpha = 1f;
 
         public void SetAlpha(float alpha) { mAlpha = alpha; }
-        public float GetAlpha() { return mAlpha; }
     }
 
     public enum TextAnchor
     {
-        UpperLeft, UpperCenter, UpperRight,
-        MiddleLeft, MiddleCenter, MiddleRight,
-        LowerLeft, LowerCenter, LowerRight,
+        UpperLeft, UpperCenter,
     }
 
     public class GUIStyleState
@@ -187,12 +165,10 @@ namespace UnityEngine
         public static void Label(Rect position, string text, GUIStyle style) { }
     }
 
-    /// <summary>Keeps parameter values; a set trigger reads true through GetBool until ResetTrigger.</summary>
+    /// <summary>Keeps parameter values.</summary>
     public class Animator : Behaviour
     {
         [NonSerialized] private readonly Dictionary<string, object> mParameters = new Dictionary<string, object>();
-
-        public float speed { get; set; } = 1f;
 
         // The clips of the controller that the scene gives this animator: setting a trigger, or a bool
         // to true, plays the clip of that parameter, whose events call a method of this object's
@@ -229,13 +205,7 @@ namespace UnityEngine
         }
 
         public void SetBool(string name, bool value) { mParameters[name] = value; if (value) Play(name); }
-        public bool GetBool(string name) { return mParameters.TryGetValue(name, out object v) && v is bool b && b; }
         public void SetTrigger(string name) { mParameters[name] = true; Play(name); }
-        public void ResetTrigger(string name) { mParameters[name] = false; }
-        public void SetInteger(string name, int value) { mParameters[name] = value; }
-        public int GetInteger(string name) { return mParameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
-        public void SetFloat(string name, float value) { mParameters[name] = value; }
-        public float GetFloat(string name) { return mParameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
     }
 
     public class Cloth : Component
@@ -259,16 +229,14 @@ namespace UnityEngine
 
     public enum ParticleSystemStopBehavior
     {
-        StopEmittingAndClear,
-        StopEmitting,
+        StopEmitting = 1,
     }
 
     public enum ParticleSystemGradientMode
     {
         Color,
         Gradient,
-        TwoColors,
-        TwoGradients,
+        TwoGradients = 3,
     }
 
     /// <summary>The modules are views on the system, so setting a copy's property works, as in Unity.</summary>
@@ -278,23 +246,16 @@ namespace UnityEngine
         private MinMaxGradient mStartColor = new MinMaxGradient(Color.white);
         private MinMaxCurve mStartLifetime = 5f;
         private MinMaxCurve mStartSpeed = 5f;
-        private bool mEmissionEnabled = true;
         private MinMaxCurve mRateOverTime = 10f;
         private Vector3 mShapePosition;
         private Vector3 mShapeScale = Vector3.one;
-        private bool mColorOverLifetimeEnabled;
         private MinMaxGradient mColorOverLifetime = new MinMaxGradient(Color.white);
         private MinMaxCurve mWidthOverTrail = 1f;
         private MinMaxGradient mColorOverTrail = new MinMaxGradient(Color.white);
 
-        public bool isPlaying { get { return mPlaying; } }
-
         public void Play() { Play(true); }
         public void Play(bool withChildren) { SetPlaying(true, withChildren); }
-        public void Stop() { Stop(true); }
         public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting) { SetPlaying(false, withChildren); }
-        public void Clear(bool withChildren = true) { }
-        public void Emit(int count) { }
 
         private void SetPlaying(bool playing, bool withChildren)
         {
@@ -328,7 +289,6 @@ namespace UnityEngine
         {
             private readonly ParticleSystem mSystem;
             internal EmissionModule(ParticleSystem system) { mSystem = system; }
-            public bool enabled { get { return mSystem.mEmissionEnabled; } set { mSystem.mEmissionEnabled = value; } }
             public MinMaxCurve rateOverTime { get { return mSystem.mRateOverTime; } set { mSystem.mRateOverTime = value; } }
         }
 
@@ -344,7 +304,6 @@ namespace UnityEngine
         {
             private readonly ParticleSystem mSystem;
             internal ColorOverLifetimeModule(ParticleSystem system) { mSystem = system; }
-            public bool enabled { get { return mSystem.mColorOverLifetimeEnabled; } set { mSystem.mColorOverLifetimeEnabled = value; } }
             public MinMaxGradient color { get { return mSystem.mColorOverLifetime; } set { mSystem.mColorOverLifetime = value; } }
         }
 
@@ -363,9 +322,6 @@ namespace UnityEngine
             public float constantMax;
 
             public MinMaxCurve(float constant) { constantMin = constantMax = constant; }
-            public MinMaxCurve(float min, float max) { constantMin = min; constantMax = max; }
-
-            public float constant { get { return constantMax; } set { constantMin = constantMax = value; } }
 
             public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
         }
@@ -380,15 +336,8 @@ namespace UnityEngine
             public Gradient gradientMax;
 
             public MinMaxGradient(Color color) : this() { mode = ParticleSystemGradientMode.Color; colorMin = colorMax = color; }
-            public MinMaxGradient(Color min, Color max) : this() { mode = ParticleSystemGradientMode.TwoColors; colorMin = min; colorMax = max; }
             public MinMaxGradient(Gradient gradient) : this() { mode = ParticleSystemGradientMode.Gradient; gradientMin = gradientMax = gradient; }
             public MinMaxGradient(Gradient min, Gradient max) : this() { mode = ParticleSystemGradientMode.TwoGradients; gradientMin = min; gradientMax = max; }
-
-            public Color color { get { return colorMax; } set { colorMin = colorMax = value; } }
-            public Gradient gradient { get { return gradientMax; } set { gradientMin = gradientMax = value; } }
-
-            public static implicit operator MinMaxGradient(Color color) { return new MinMaxGradient(color); }
-            public static implicit operator MinMaxGradient(Gradient gradient) { return new MinMaxGradient(gradient); }
         }
     }
 
@@ -430,12 +379,6 @@ namespace UnityEngine
             Report("play", clip, volume);
         }
 
-        public void PlayDelayed(float delay)
-        {
-            mPlaying = true;
-            Report("play in " + delay + "s", clip, volume);
-        }
-
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { Report("play one shot", clip, volume * volumeScale); }
         public void Stop()
         {
@@ -452,8 +395,6 @@ namespace UnityEngine
             if (playOnAwake && enabled && clip != null)
                 Play();
         }
-        public void Pause() { mPlaying = false; }
-        public void UnPause() { mPlaying = true; }
 
         private void Report(string what, AudioClip played, float level)
         {

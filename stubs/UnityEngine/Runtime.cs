@@ -329,11 +329,6 @@ namespace UnityEngine
             sInvokes.RemoveAll(e => e.cancelled);
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return sInvokes.Any(e => !e.cancelled && e.owner == owner && (method == null || e.method == method));
-        }
-
         // Due calls run in time order; a repeating call catches up when its rate is below the frame time.
         // Calls added during this pass wait for the next frame.
         private static void RunInvokes()
@@ -881,39 +876,20 @@ namespace UnityEngine
     public enum TouchPhase
     {
         Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled,
+        Ended = 3,
     }
 
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
         public int tapCount { get; set; }
     }
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
         Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273,
-        DownArrow = 274,
-        RightArrow = 275,
-        LeftArrow = 276,
-        Menu = 319,
-        Mouse0 = 323,
-        Mouse1 = 324,
-        Mouse2 = 325,
     }
 
     /// <summary>
@@ -926,7 +902,6 @@ namespace UnityEngine
         private static readonly List<KeyCode> sPendingKeys = new List<KeyCode>();
         private static Touch[] sTouches = new Touch[0];
         private static HashSet<KeyCode> sKeysDown = new HashSet<KeyCode>();
-        private static HashSet<KeyCode> sKeysUp = new HashSet<KeyCode>();
 
         public static void SimulateTouch(TouchPhase phase, Vector2 position)
         {
@@ -941,7 +916,6 @@ namespace UnityEngine
             sPendingTouches.Clear();
             if (sTouches.Length > 0)
                 mousePosition = sTouches[0].position;
-            sKeysUp = sKeysDown;
             sKeysDown = new HashSet<KeyCode>(sPendingKeys);
             sPendingKeys.Clear();
         }
@@ -952,23 +926,17 @@ namespace UnityEngine
             sPendingKeys.Clear();
             sTouches = new Touch[0];
             sKeysDown = new HashSet<KeyCode>();
-            sKeysUp = new HashSet<KeyCode>();
             mousePosition = Vector3.zero;
         }
 
         public static int touchCount { get { return sTouches.Length; } }
-        public static Touch[] touches { get { return (Touch[])sTouches.Clone(); } }
         public static Touch GetTouch(int index) { return sTouches[index]; }
 
-        /// <summary>A simulated key is down during one frame and up during the next.</summary>
+        /// <summary>A simulated key is down during one frame.</summary>
         public static bool GetKeyDown(KeyCode key) { return sKeysDown.Contains(key); }
-        public static bool GetKey(KeyCode key) { return sKeysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return sKeysUp.Contains(key); }
 
         public static bool mousePresent { get { return false; } }
         public static Vector3 mousePosition { get; private set; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && sTouches.Any(t => t.phase == TouchPhase.Began); }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && sTouches.Any(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled); }
-        public static bool GetMouseButton(int button) { return button == 0 && sTouches.Any(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled); }
     }
 }

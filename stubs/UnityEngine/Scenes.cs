@@ -9,7 +9,6 @@ namespace UnityEngine.SceneManagement
     public enum LoadSceneMode
     {
         Single,
-        Additive,
     }
 
     public struct Scene
@@ -24,8 +23,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public string name { get { return mName; } }
-        public int buildIndex { get { return mBuildIndex; } }
-        public bool IsValid() { return mBuildIndex >= 0; }
     }
 
     public static class SceneManager
@@ -37,7 +34,7 @@ namespace UnityEngine.SceneManagement
         /// <summary>Raised after a load, with the previous and the new scene.</summary>
         public static event Action<Scene, Scene> activeSceneChanged;
 
-        /// <summary>Host API: the build index is the registration order.</summary>
+        /// <summary>Host API: registering a name again replaces its builder.</summary>
         public static void RegisterScene(string name, Action build)
         {
             int index = sScenes.FindIndex(s => s.Key == name);
@@ -51,7 +48,7 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 
-        /// <summary>At the end of the current frame when called during one, else at once. Additive loads are not supported.</summary>
+        /// <summary>At the end of the current frame when called during one, else at once.</summary>
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
             if (sScenes.FindIndex(s => s.Key == sceneName) < 0)

@@ -95,18 +95,10 @@ namespace UnityEngine
         }
 
         public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key))
-                Write();
-        }
 
         public static void DeleteAll()
         {
@@ -120,24 +112,13 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         private readonly string mText;
-        private readonly byte[] mBytes;
-
-        public TextAsset() : this("") { }
-
-        public TextAsset(string text)
-        {
-            mText = text;
-            mBytes = Encoding.UTF8.GetBytes(text);
-        }
 
         internal TextAsset(byte[] bytes)
         {
-            mBytes = bytes;
             mText = Encoding.UTF8.GetString(bytes);
         }
 
         public string text { get { return mText; } }
-        public byte[] bytes { get { return mBytes; } }
         public override string ToString() { return mText; }
     }
 
@@ -145,9 +126,9 @@ namespace UnityEngine
     /// Reads Resources/ next to the binaries. A .json/.txt/.bytes file gives a TextAsset, or a
     /// ScriptableObject filled from its JSON: of the asked type, of the type named by a "$type" member,
     /// or (Load without a type) of the one ScriptableObject class whose fields hold all the JSON's
-    /// members. A GameObject is the prefab registered under that name (EngineHost.NewPrefab), else a
-    /// blank prefab; other assets (Sprite, AudioClip, Material...) are blank placeholders named after
-    /// the path. The same path gives the same object.
+    /// members. A GameObject is the prefab registered under that name (EngineHost.NewPrefab), else
+    /// null as for any missing resource; other assets (Sprite, AudioClip, Material...) are blank
+    /// placeholders named after the path. The same path gives the same object.
     /// </summary>
     public static class Resources
     {
@@ -163,12 +144,7 @@ namespace UnityEngine
         {
             Type type = systemTypeInstance;
             if (type == typeof(GameObject))
-                return FindPrefab(path) ?? Cached(type, path, () =>
-                {
-                    GameObject go = new GameObject(LastSegment(path));
-                    EngineHost.MakeAsset(go);
-                    return go;
-                });
+                return FindPrefab(path);
             string file = FindFile(path);
             if (type == typeof(Object) || typeof(ScriptableObject).IsAssignableFrom(type))
             {
@@ -311,30 +287,6 @@ namespace UnityEngine
             }
         }
 
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            using (JsonDocument doc = JsonDocument.Parse(json, sOptions))
-            {
-                Fill(objectToOverwrite, doc.RootElement, 0);
-            }
-        }
-
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            if (obj == null)
-                return "";
-            using (MemoryStream stream = new MemoryStream())
-            {
-                using (Utf8JsonWriter w = new Utf8JsonWriter(stream, new JsonWriterOptions { Indented = prettyPrint }))
-                {
-                    WriteObject(w, obj, 0);
-                }
-                return Encoding.UTF8.GetString(stream.ToArray());
-            }
-        }
-
         // [Serializable] and [NonSerialized] are metadata flags, read through the (obsolete-marked) flag APIs.
 #pragma warning disable SYSLIB0050
         internal static bool IsNonSerialized(FieldInfo f) { return f.IsNotSerialized; }
@@ -460,57 +412,6 @@ namespace UnityEngine
             object result = NewInstance(type);
             Fill(result, v, depth);
             return result;
-        }
-
-        private static void WriteObject(Utf8JsonWriter w, object obj, int depth)
-        {
-            w.WriteStartObject();
-            foreach (FieldInfo f in SerializedFields(obj.GetType()))
-            {
-                w.WritePropertyName(f.Name);
-                WriteValue(w, f.GetValue(obj), depth + 1);
-            }
-            w.WriteEndObject();
-        }
-
-        private static void WriteValue(Utf8JsonWriter w, object value, int depth)
-        {
-            switch (value)
-            {
-                case null:
-                    w.WriteNullValue();
-                    return;
-                case string s:
-                    w.WriteStringValue(s);
-                    return;
-                case bool b:
-                    w.WriteBooleanValue(b);
-                    return;
-                case Enum e:
-                    w.WriteNumberValue(Convert.ToInt64(e));
-                    return;
-                case float f:
-                    w.WriteNumberValue(f);
-                    return;
-                case double d:
-                    w.WriteNumberValue(d);
-                    return;
-                case Object o:
-                    w.WriteStringValue(o.name);
-                    return;
-                case IList list:
-                    w.WriteStartArray();
-                    foreach (object item in list)
-                        WriteValue(w, item, depth + 1);
-                    w.WriteEndArray();
-                    return;
-            }
-            if (value.GetType().IsPrimitive || value is decimal)
-                w.WriteNumberValue(Convert.ToDecimal(value, CultureInfo.InvariantCulture));
-            else if (depth < 10)
-                WriteObject(w, value, depth);
-            else
-                w.WriteNullValue();
         }
     }
 }
