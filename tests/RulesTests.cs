@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Reflection;
 using App.Appendix;
 using App.Models;
