@@ -69,11 +69,11 @@ namespace Example
             return Resources.Load<AudioClip>(name);
         }
 
-        /// <summary>An audio source with its clip, played by the code, not on awake.</summary>
+        /// <summary>An audio source with its clip (or none), played by the code, not on awake.</summary>
         public static AudioSource Sound(GameObject go, string clip)
         {
             var source = go.AddComponent<AudioSource>();
-            source.clip = Clip(clip);
+            source.clip = clip != null ? Clip(clip) : null;
             source.playOnAwake = false;
             return source;
         }

@@ -110,8 +110,7 @@ namespace Example
 
         private static AudioSource Source(string name, Transform parent, string clip, bool loop)
         {
-            var source = Build.Object(name, parent).AddComponent<AudioSource>();
-            source.clip = clip != null ? Build.Clip(clip) : null;
+            var source = Build.Sound(Build.Object(name, parent), clip);
             source.loop = loop;
             source.playOnAwake = loop;
             return source;
