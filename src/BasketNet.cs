@@ -29,6 +29,11 @@ public class BasketNet : MonoBehaviour
         mEmptySphereColliderPairs = new ClothSphereColliderPair[0];
     }
 
+    private void OnDestroy()
+    {
+        Destroy(mSharedMaterial);
+    }
+
     private void Update()
     {
         // tintColor is reapplied whenever it differs, so it can be changed at any time.

@@ -39,13 +39,16 @@ public class ChristmasGiftController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Assumes a free skin was found in Awake; with none, mFreeBallSkin is null here.
+	/// Selects the free skin found in Awake, if there was one.
 	/// </summary>
 	public void OnClickGetIt()
 	{
 		Singleton<Player>.Instance.AlreadyHaveChristmasGift = true;
 		
-		Singleton<BallsManager>.Instance.SelectBall(mFreeBallSkin.identifier);
+		if(mFreeBallSkin != null)
+		{
+			Singleton<BallsManager>.Instance.SelectBall(mFreeBallSkin.identifier);
+		}
 
 		Destroy(gameObject);
 	}

@@ -348,6 +348,9 @@ public class GameOverController : MonoBehaviour {
 		}
 		#else
 		// all else
+		if (PRUtils.DetectUIClick()) {
+			return;
+		}
 		if (Input.GetMouseButtonDown(0)) {
 			CloseOverlay();
 		}

@@ -210,6 +210,8 @@ public class MainController : MonoBehaviour {
 				OnGameOverOverlayDidHide();
 				break;
 			case Screen.PauseOverlay:
+				mPauseController.CloseOverlay();
+				CleanPauseOverlay();
 				gameController.DismissGameViewForBackTouchAndroid();
 				OnGameReset();
 				AdsManager.Instance.ShowBanner();
@@ -252,6 +254,8 @@ public class MainController : MonoBehaviour {
 				}
 				break;
 		}
+		// The reward counts for this video only.
+		mRewardedVideoUsed = false;
 		yield break;
 	}
 
@@ -451,6 +455,7 @@ public class MainController : MonoBehaviour {
 
 	void OnPauseOverlayDidConfirm() {
 		CleanPauseOverlay();
+		mCurrentScreen = Screen.Game;
 		gameController.ResumeGameFromPause();
 	}
 
@@ -486,6 +491,8 @@ public class MainController : MonoBehaviour {
 	}
 
 	void OnRewardedVideoOverlayDidConfirm() {
+		mCurrentScreen = Screen.Game;
+		SetupAppleTVNavigationDependingOnActiveScreen(mCurrentScreen);
 		GameAnalytics.SendEventVideoAccepted();
 		AdsManager.Instance.ShowRewardBasedVideo();
 		// Resume is raised as soon as the video is requested, not when it is rewarded;

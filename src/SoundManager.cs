@@ -139,7 +139,9 @@ public class SoundManager : Singleton<SoundManager>
             return;
         }
 
-        // The track key is cleared only once the fade ends and playback stops.
+        // The track key is cleared at once, so the same track can be asked for again while the
+        // music fades out.
+        mKeyCurrentMusic = null;
         LeanTween.value(mMusicSource.volume, 0, 0.5F).setOnUpdate(
             (float value) =>
             {
@@ -148,7 +150,6 @@ public class SoundManager : Singleton<SoundManager>
         ).setOnComplete(
             () =>
             {
-                mKeyCurrentMusic = null;
                 mMusicSource.Stop();
             }
         );

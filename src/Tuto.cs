@@ -37,6 +37,8 @@ public class Tuto : MonoBehaviour
         {
             Destroy(child.gameObject);
         }
+
+        mCurveHasBeenInstantiated = false;
     }
 
     public void Display()

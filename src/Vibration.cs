@@ -28,9 +28,9 @@ public static class Vibration
     /// </summary>
     public static void Vibrate()
     {
-        // Calls are passed by name to the Java vibrator; the argument types must match a Java
-        // overload or the call fails at runtime.
-        vibrator.Call("vibrate");
+        // The Java vibrator has no vibrate() without arguments, so the engine's default
+        // vibration is used.
+        Handheld.Vibrate();
     }
 
     /// <summary>

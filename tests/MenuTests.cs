@@ -2,6 +2,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using App.Appendix;
+using App.Components.UI;
 using App.Models;
 using TeltaVio.Components.UX;
 using UnityEngine;
@@ -82,8 +83,12 @@ namespace Tests
             Assert.StartsWith("scene Missions", Play.Screen());
             Assert.Equal(0, Player.Instance.XPCount);
 
-            // Landing between baskets: two baskets in the air fail it.
-            Play.Run("click MissionCell#2", "wait 1", "tap", "hoop", "ground", "hoop", "wait 1");
+            // Landing between baskets: two baskets in the air fail it. The time bar blinks each
+            // time the clock of a shot nears its end.
+            Play.Run("click MissionCell#2", "wait 1", "tap", "wait 4.2", "hoop", "ground", "wait 4.2");
+            var timeBar = Play.Find<MissionTimeBar>();
+            Assert.NotEqual(timeBar.normalColor, timeBar.sliderImage.color);
+            Play.Run("hoop", "ground", "hoop", "wait 1");
             Assert.StartsWith("scene Game", Play.Screen());
             Play.Run("hoop", "wait 1");
             Assert.Contains("label MissionResultLabel: Mission failed", Play.Screen());

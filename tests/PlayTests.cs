@@ -1,4 +1,5 @@
 using System.Linq;
+using App.Components.UI;
 using App.Controllers.Logic;
 using App.Models;
 using UnityEngine;
@@ -229,6 +230,8 @@ namespace Tests
             SceneManager.LoadScene("Game");
             Play.Run("wait 1", "tap", "hoop");
             Assert.Contains("label PlayerScoreLabel: 2", Play.Run("wait 0.5", "screen"));
+            // 2 against 0: the bar is all the player's.
+            Assert.Equal(1f, Play.Find<ChallengeScoreBar>().sliderImage.fillAmount);
             Play.Run("ground", "wait 28.5");
             Assert.StartsWith("scene Game", Play.Run("screen"));
             Play.Run("wait 2");
@@ -242,6 +245,9 @@ namespace Tests
             Play.AtHome();
             Play.Run("click SoloplayerButton", "wait 1");
             Assert.StartsWith("scene Home", Play.Run("back", "wait 1", "screen"));
+            // A Game scene that was handed no game goes back Home.
+            SceneManager.LoadScene("Game");
+            Assert.StartsWith("scene Home", Play.Run("wait 1", "screen"));
 
             Play.Run("click SoloplayerButton", "wait 1", "tap", "ground", "click PauseButton", "wait 1");
             // Back on the pause overlay plays on, with no clock before the first basket.

@@ -260,6 +260,8 @@ namespace UnityEngine
         public float height;
 
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+
+        public float yMax { get { return y + height; } }
     }
 
     [Serializable]

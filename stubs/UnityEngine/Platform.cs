@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine's Application, Screen and Debug (the engine cannot be had here): a
-// release build of the iOS player on a 750x1334 phone; logs go to the console.
+// Stand-in for UnityEngine's Application, Screen, Handheld and Debug (the engine cannot be had
+// here): a release build of the iOS player on a 750x1334 phone; logs and vibrations go to the
+// console.
 using System;
 using System.IO;
 
@@ -69,6 +70,11 @@ namespace UnityEngine
         public static int width { get { return 750; } }
         public static int height { get { return 1334; } }
         public static Rect safeArea { get { return new Rect(0f, 0f, width, height); } }
+    }
+
+    public static class Handheld
+    {
+        public static void Vibrate() { Console.WriteLine("[Handheld] Vibrate"); }
     }
 
     public static class Debug

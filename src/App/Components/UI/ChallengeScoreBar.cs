@@ -43,14 +43,13 @@ namespace App.Components.UI
             playerScoreLabel.SetScore(playerScore);
             opponentScoreLabel.SetScore(opponentScore);
 
-            // The bar stays at half until both sides have scored; with 0 against 3 it still shows
-            // 0.5.
+            // The bar stays at half until a side has scored; with 0 against 3 it shows 0.
             var toValue = 0.5f;
 
             var toPlayerScore = (float)playerScore;
             var toOpponentScore = (float)opponentScore;
 
-            if (toPlayerScore > 0 && toOpponentScore > 0)
+            if (toPlayerScore + toOpponentScore > 0)
             {
                 // This is the player's share of the total, e.g. 3 against 1 gives 0.75.
                 toValue = Mathf.Clamp01(toPlayerScore / (toPlayerScore + toOpponentScore));

@@ -33,9 +33,9 @@ namespace App.Components.UI
                 var canvas = GetComponentInParent<Canvas>();
                 var scaleFactor = canvas != null ? canvas.scaleFactor : 1.0f;
 
-                // The safe area is in screen pixels, so it is divided by the canvas scale to get
-                // canvas units.
-                rightPanelRect.anchoredPosition = new Vector2(rightPanelRect.anchoredPosition.x, -(Screen.safeArea.y / scaleFactor) + 10.0f);
+                // The safe area is in screen pixels from the bottom, so the notch is the height
+                // above it, divided by the canvas scale to get canvas units.
+                rightPanelRect.anchoredPosition = new Vector2(rightPanelRect.anchoredPosition.x, -((Screen.height - Screen.safeArea.yMax) / scaleFactor) + 10.0f);
             }
         }
 

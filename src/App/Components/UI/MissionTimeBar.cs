@@ -91,6 +91,8 @@ namespace App.Components.UI
 			{
 				CancelTween(mSliderBlinkingAnim);
 				CancelTween(mBordersBlinkingAnim);
+				mSliderBlinkingAnim = null;
+				mBordersBlinkingAnim = null;
 
 				sliderImage.color = normalColor;
 				bordersImage.color = normalColor;

@@ -212,6 +212,7 @@ namespace App.Controllers.Logic
             mIsBuzzerTime = false;
             mBallTouchingGround = false;
             mNumberGroundTouches = 0;
+            mNumberShootsWithoutTouchingGround = 0;
 
             mTimeMode = mModeCoordinator.GetTimeMode();
             mCountdownTime = mModeCoordinator.GetCountdownTime(mGameResult);

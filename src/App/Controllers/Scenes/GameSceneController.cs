@@ -300,9 +300,9 @@ namespace App.Controllers.Scenes
         void DisplayPreviousScreen()
         {            			
 			// Leaves a prepared game unplayed; the target screen depends on the mode of the
-			// received config.
+			// received config, Home when none was received.
 			gameController.CancelPreparedGame ();
-            if (mGameConfig.Mode == GameConfig.GameMode.Mission)
+            if (mGameConfig != null && mGameConfig.Mode == GameConfig.GameMode.Mission)
             {
                 SceneManager.LoadScene("Missions");
             }

@@ -174,8 +174,8 @@ private void Show(Action onComplete = null)
 }
 
 /// <summary>
-/// Reverse of Show. onComplete hangs on the play panel tween, which has no delay, so it fires after
-/// about 0.5 s while the footer, delayed 0.1 s, is still fading.
+/// Reverse of Show. onComplete hangs on the play panel tween, delayed the most, so it fires once
+/// the footer has faded out.
 /// </summary>
 private void Dismiss(Action onComplete = null)
 {
@@ -204,8 +204,8 @@ private void Dismiss(Action onComplete = null)
 	delay += 0.2f;
 
 	// Bottom banner
-	LeanTween.scale(playPanelRT, new Vector3(0.8f, 0.8f, 0.8f), duration).setEaseInOutBack();
-	LeanTween.alphaCanvas(playPanel, 0f, duration).setEaseInOutBack().setOnComplete(() => {
+	LeanTween.scale(playPanelRT, new Vector3(0.8f, 0.8f, 0.8f), duration).setEaseInOutBack().setDelay(delay);
+	LeanTween.alphaCanvas(playPanel, 0f, duration).setEaseInOutBack().setDelay(delay).setOnComplete(() => {
 		if (onComplete != null)
 		{
 			onComplete();

@@ -101,13 +101,14 @@ namespace App.Controllers.Scenes
             this.collectionView.LoadMissions(missions);
 
             Canvas titleCanvas = this.titleLabel.GetComponentInParent<Canvas>();
-            // safeArea is in screen pixels while anchoredPosition is in canvas units, so divide by
-            // the canvas scale. Example: a 44 px inset at scale 2 gives 22 units.
+            // The top inset is the height above the safe area, in screen pixels while
+            // anchoredPosition is in canvas units, so divide by the canvas scale. Example: a 44 px
+            // inset at scale 2 gives 22 units.
             float scaleCanvas = (titleCanvas != null) ? titleCanvas.scaleFactor : 1f;
             RectTransform titleLabelRT = this.titleLabel.rectTransform;
-            titleLabelRT.anchoredPosition = new Vector2(titleLabelRT.anchoredPosition.x, -(Screen.safeArea.y / scaleCanvas));
+            titleLabelRT.anchoredPosition = new Vector2(titleLabelRT.anchoredPosition.x, -((Screen.height - Screen.safeArea.yMax) / scaleCanvas));
 
-            this.collectionView.SetTopPadding(Screen.safeArea.y / scaleCanvas);
+            this.collectionView.SetTopPadding((Screen.height - Screen.safeArea.yMax) / scaleCanvas);
         }
 
         private void PrepareAdvertising()
