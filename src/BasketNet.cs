@@ -5,7 +5,7 @@ public class BasketNet : MonoBehaviour
     public Color tintColor;
 
     private Cloth mCloth;
-    private Material mSharedMaterial;
+    private Material mMaterial;
     private SkinnedMeshRenderer mRenderer;
 
     private ClothSphereColliderPair[] mSphereColliderPairs;
@@ -21,8 +21,8 @@ public class BasketNet : MonoBehaviour
         mCloth = GetComponent<Cloth>();
         mRenderer = GetComponent<SkinnedMeshRenderer>();
         // Private material copy, so tint changes affect only this net.
-        mSharedMaterial = new Material(mRenderer.sharedMaterial);
-        mRenderer.material = mSharedMaterial;
+        mMaterial = new Material(mRenderer.sharedMaterial);
+        mRenderer.material = mMaterial;
         // Keeps the authored sphere colliders so physics can be turned back on after it is
         // disabled.
         mSphereColliderPairs = mCloth.sphereColliders;
@@ -31,23 +31,23 @@ public class BasketNet : MonoBehaviour
 
     private void OnDestroy()
     {
-        Destroy(mSharedMaterial);
+        Destroy(mMaterial);
     }
 
     private void Update()
     {
         // tintColor is reapplied whenever it differs, so it can be changed at any time.
-        if (mSharedMaterial.color != tintColor)
+        if (mMaterial.color != tintColor)
         {
-            mSharedMaterial.color = tintColor;
+            mMaterial.color = tintColor;
         }
     }
 
     /// <summary>
     /// The new pairs take effect only at the next EnablePhysics = true.
     /// </summary>
-    public void SetSphereColliderPairs(ClothSphereColliderPair[] colliderPair)
+    public void SetSphereColliderPairs(ClothSphereColliderPair[] colliderPairs)
     {
-        mSphereColliderPairs = colliderPair;
+        mSphereColliderPairs = colliderPairs;
     }
 }

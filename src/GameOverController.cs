@@ -53,7 +53,7 @@ public class GameOverController : MonoBehaviour {
 
 	// XP
 	private bool			mCanDisplayXP				= false;
-	private bool			doubleXPUsed				= false;
+	private bool			mDoubleXPUsed				= false;
 
 	// XP
 	// Events
@@ -218,7 +218,7 @@ public class GameOverController : MonoBehaviour {
 			}
 			else {
 				if (mBallSkinUnlocked == null) {
-					if (!doubleXPUsed && AdsManager.Instance.RewardBasedVideoIsLoaded()) {
+					if (!mDoubleXPUsed && AdsManager.Instance.RewardBasedVideoIsLoaded()) {
 						mAnimator.SetTrigger ("ShowDoubleXP");
 						doubleXPButton.SetActive (true);
 					}
@@ -276,7 +276,7 @@ public class GameOverController : MonoBehaviour {
 	// XP
 	public void DoubleXP() {
 		mCountXPToAdd					   = RemoteSettings.GetInt("rewarded.video.xp.win", 75);
-		doubleXPUsed					   = true;
+		mDoubleXPUsed					   = true;
 
 		doubleXPButton.SetActive		   (false);
 		SetProgressbar					   ();	// Reset

@@ -24,7 +24,7 @@ public class TimeGauge : MonoBehaviour
 
     // MARK: Private members
 
-    private bool shouldBlink;
+    private bool mShouldBlink;
 
     private Coroutine mBlinkCoroutine;
 
@@ -88,16 +88,16 @@ public class TimeGauge : MonoBehaviour
     private void StartBlinking()
     {
         // Repeated calls every frame while in the warning band must not start extra coroutines.
-        if (shouldBlink) { return; }
+        if (mShouldBlink) { return; }
 
-        shouldBlink = true;
+        mShouldBlink = true;
 
         mBlinkCoroutine = StartCoroutine(BlinkHandler());
     }
 
     private void StopBlinking()
     {
-        shouldBlink = false;
+        mShouldBlink = false;
 
         // Alpha is restored here because the coroutine may have been stopped while the bar was
         // dimmed.
@@ -116,7 +116,7 @@ public class TimeGauge : MonoBehaviour
     {
         bool hidden = false;
 
-        while (shouldBlink)
+        while (mShouldBlink)
         {
             contentImage.canvasRenderer.SetAlpha(hidden ? 1.0f : 0.25f);
             foregroundImage.canvasRenderer.SetAlpha(hidden ? 1.0f : 0.25f);

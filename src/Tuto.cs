@@ -56,10 +56,10 @@ public class Tuto : MonoBehaviour
         }
 
         float height = Device.Height;
-        float width = Device.Width / 2f;
+        float halfWidth = Device.Width / 2f;
 
         //X and Y positions
-        basket.transform.position = new Vector3(width, 1);
+        basket.transform.position = new Vector3(halfWidth, 1);
 
         if (mDashBall == null)
         {
@@ -103,13 +103,13 @@ public class Tuto : MonoBehaviour
         Vector3 tangent = Vector3.zero;
         // Each hop is sampled 1000 times. A dash is placed only once the curve has moved at least
         // 0.25 units from the last dash, so the dash spacing does not depend on the sample count.
-        int devCount = 1000;
+        int samplesPerHop = 1000;
 
         for (int i = 0; i < listPos.Count - 1; i++)
         {
-            for (int j = 0; j < devCount; j++)
+            for (int j = 0; j < samplesPerHop; j++)
             {
-                posCurve = GetBezierPosition(listPos.ElementAt(i), listPos.ElementAt(i + 1), j / ((float)devCount));
+                posCurve = GetBezierPosition(listPos.ElementAt(i), listPos.ElementAt(i + 1), j / ((float)samplesPerHop));
 
                 if (j != 0 && Mathf.Abs(Vector3.Distance(posOld, posCurve)) < 0.25f)
                 {
@@ -117,7 +117,7 @@ public class Tuto : MonoBehaviour
                 }
                 else
                 {
-                    tangent = GetTangent(listPos.ElementAt(i), listPos.ElementAt(i + 1), j / ((float)devCount));
+                    tangent = GetTangent(listPos.ElementAt(i), listPos.ElementAt(i + 1), j / ((float)samplesPerHop));
                     Instantiate(dashPrefab, posCurve, Quaternion.Euler(new Vector3(0, 0, Mathf.Atan2(tangent.y, tangent.x) * Mathf.Rad2Deg)), gameObject.transform);
                     posOld = posCurve;
                 }
@@ -141,9 +141,9 @@ public class Tuto : MonoBehaviour
                     mLabelPlay = Instantiate(tutoLabelPrefab, mDashBall.transform.position - new Vector3(0, dashBallSize.y / 2 + 0.25f), Quaternion.Euler(Vector3.zero), gameObject.transform);
                 }
 
-                TextMeshPro mTextPro = mLabelPlay.GetComponent<TextMeshPro>();
+                TextMeshPro textPro = mLabelPlay.GetComponent<TextMeshPro>();
                 mLabelPlay.transform.position = mDashBall.transform.position - new Vector3(0, dashBallSize.y / 2 + 0.25f);
-                mTextPro.text = Localizer.Shared.Localize("tutorial.instruction.tap");
+                textPro.text = Localizer.Shared.Localize("tutorial.instruction.tap");
             }
             else if (i == listPos.Count - 1)
             {

@@ -145,9 +145,9 @@ namespace App.Appendix
             var gamesCount = Singleton<Player>.Instance.EndlessGamesCount;
             if (gamesCount <= 10)
             {
-            var gameOverByCountData = string.Format(kEventGameOverByGameCount, gamesCount);
-                Analytics.CustomEvent(gameOverByCountData, data);
-                GameAnalyticsSDK.GameAnalytics.NewDesignEvent(gameOverByCountData, result.Score);
+            var gameOverByCountEventName = string.Format(kEventGameOverByGameCount, gamesCount);
+                Analytics.CustomEvent(gameOverByCountEventName, data);
+                GameAnalyticsSDK.GameAnalytics.NewDesignEvent(gameOverByCountEventName, result.Score);
             }
 
             // Firebase parameters take numbers or strings, so the booleans are sent as 1 or 0.

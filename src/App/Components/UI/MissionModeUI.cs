@@ -23,7 +23,7 @@ namespace App.Components.UI
         /// <summary>
         /// Refresh uses this goal type to pick which result metric to show.
         /// </summary>
-        private Goal.Type mMissionGoal;
+        private Goal.Type mMissionGoalType;
 
         #region Public Methods
 
@@ -41,7 +41,7 @@ namespace App.Components.UI
             {
                 // The "as" cast gives null if the metadata holds another type.
                 var mission = config.Metadata[GameConfig.MetadataKey.Mission] as Mission;
-                mMissionGoal = mission.goal.type;
+                mMissionGoalType = mission.goal.type;
 
                 header.Setup(mission);
 
@@ -58,7 +58,7 @@ namespace App.Components.UI
             // Goals with no matching case, such as the golden ring, show 0.
             var count = 0;
 
-            switch (mMissionGoal)
+            switch (mMissionGoalType)
             {
                 case Goal.Type.ScoredShoots:
                     // Missing metrics count as 0.

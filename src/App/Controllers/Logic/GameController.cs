@@ -850,10 +850,10 @@ namespace App.Controllers.Logic
                 mBallAnimator = ball.GetComponent<Animator>();
                 tapHandler.ball = ball;
                 ballShadow.followedObject = ball.transform;
-                var hoopCollider = ball.GetComponentInChildren<SphereCollider>();
+                var ballCollider = ball.GetComponentInChildren<SphereCollider>();
                 // The ball's sphere collider is handed to both nets so the cloth reacts when the
                 // ball passes through either basket.
-                var netColliders = new [] { new ClothSphereColliderPair(hoopCollider) };
+                var netColliders = new [] { new ClothSphereColliderPair(ballCollider) };
                 leftNetCloth.sphereColliders = netColliders;
                 rightNetCloth.sphereColliders = netColliders;
                 leftBasketNet.SetSphereColliderPairs(netColliders);
