@@ -25,7 +25,7 @@ public static class AppHelpers
             return;
         }
 
-        var highscore = (float) Singleton<Player>.Instance.GetBestScore();
+        var highscore = Singleton<Player>.Instance.GetBestScore();
         var percentage = RemoteSettings.GetFloat("review.highscore.reach.percentage", 0.75f);
         // With no best score yet there is nothing to compare against, so no prompt. Example: best
         // 100 at 0.75 needs a score of at least 75.

@@ -73,7 +73,7 @@ public class FeedbackHUD : MonoBehaviour {
 	/// hidden.
 	/// </summary>
 	public void PushNotification(string message, Sprite icon, Color tintColor, bool skippable = true, float waitingTime = 2f) {
-		NotificationBanner notification = Instantiate(notificationPrefab, mCanvas.transform) as NotificationBanner;
+		NotificationBanner notification = Instantiate(notificationPrefab, mCanvas.transform);
 		notification.Setup(message, icon, tintColor, skippable, waitingTime);
 		notification.gameObject.SetActive(false);
 		mNotificationQueue.Enqueue(notification);

@@ -250,7 +250,7 @@ public class GameOverController : MonoBehaviour {
 
 		// Get data
 		mCurrentXP						   = Player.Instance.XPCount;
-		mThresholdXP					   = (float)BallsManager.Instance.GetXPNeededToUnlockNextBallSkin(BallsManager.Instance.GetIndexNextBallSkinToUnlock());
+		mThresholdXP					   = BallsManager.Instance.GetXPNeededToUnlockNextBallSkin(BallsManager.Instance.GetIndexNextBallSkinToUnlock());
 
 		// Initial setup
 		// -

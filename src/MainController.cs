@@ -428,7 +428,7 @@ public class MainController : MonoBehaviour {
 
 		mCurrentScreen = Screen.PauseOverlay;
 
-		mPauseController = Instantiate(pauseOverlayPrefab, canvas.transform) as PauseController;
+		mPauseController = Instantiate(pauseOverlayPrefab, canvas.transform);
 		mPauseController.OnPlayerDidCancel += OnPauseOverlayDidCancel;
 		mPauseController.OnPlayerDidConfirm += OnPauseOverlayDidConfirm;
 		mPauseController.Show();
@@ -468,7 +468,7 @@ public class MainController : MonoBehaviour {
 		SetupAppleTVNavigationDependingOnActiveScreen(mCurrentScreen);
 
 		CleanRewardedVideoOverlay();
-		RewardedVideoController rewardedVideoController = Instantiate(rewardedVideoOverlayPrefab, canvas.transform) as RewardedVideoController;
+		RewardedVideoController rewardedVideoController = Instantiate(rewardedVideoOverlayPrefab, canvas.transform);
 		rewardedVideoController.OnPlayerDidCancel += OnRewardedVideoOverlayDidCancel;
 		rewardedVideoController.OnPlayerDidConfirm += OnRewardedVideoOverlayDidConfirm;
 		mRewardedVideoController = rewardedVideoController;
@@ -508,7 +508,7 @@ public class MainController : MonoBehaviour {
 		// run.
 		CleanGameOverOverlay();
 
-		GameOverController gameOverController = Instantiate(gameOverOverlayPrefab, canvas.transform) as GameOverController;
+		GameOverController gameOverController = Instantiate(gameOverOverlayPrefab, canvas.transform);
 		gameOverController.OnOverlayDidHide += OnGameOverOverlayDidHide;
 		gameOverController.OnGameOverRequestHighscorePanelDisplay += OnGameOverOverlayRequestHighscorePanelDisplay;
 		gameOverController.OnGameOverRequestAudienceFlashesDisplay += OnGameOverOverlayRequestAudienceFlashesDisplay;

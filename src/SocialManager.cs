@@ -182,19 +182,19 @@ public class SocialManager : Singleton<SocialManager>
             return;
         }
 
-        var progress1 = Mathf.Clamp(dribbles / (float)1000 * 100f, 0f, 100f);
+        var progress1 = Mathf.Clamp(dribbles / 1000f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_DRIBBLES_TIER1",
             "io.teltavio.dunkz.achievement.dribbles.tier1",
             progress1);
 
-        var progress2 = Mathf.Clamp(dribbles / (float)2000 * 100f, 0f, 100f);
+        var progress2 = Mathf.Clamp(dribbles / 2000f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_DRIBBLES_TIER2",
             "io.teltavio.dunkz.achievement.dribbles.tier2",
             progress2);
 
-        var progress3 = Mathf.Clamp(dribbles / (float)3000 * 100f, 0f, 100f);
+        var progress3 = Mathf.Clamp(dribbles / 3000f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_DRIBBLES_TIER3",
             "io.teltavio.dunkz.achievement.dribbles.tier3",
@@ -208,19 +208,19 @@ public class SocialManager : Singleton<SocialManager>
             return;
         }
 
-        var progress1 = Mathf.Clamp(shoots / (float)500 * 100f, 0f, 100f);
+        var progress1 = Mathf.Clamp(shoots / 500f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_SHOOTS_TIER1",
             "io.teltavio.dunkz.achievement.shoots.tier1",
             progress1);
 
-        var progress2 = Mathf.Clamp(shoots / (float)1000 * 100f, 0f, 100f);
+        var progress2 = Mathf.Clamp(shoots / 1000f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_SHOOTS_TIER2",
             "io.teltavio.dunkz.achievement.shoots.tier2",
             progress2);
 
-        var progress3 = Mathf.Clamp(shoots / (float)2000 * 100f, 0f, 100f);
+        var progress3 = Mathf.Clamp(shoots / 2000f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_SHOOTS_TIER3",
             "io.teltavio.dunkz.achievement.shoots.tier3",
@@ -234,25 +234,25 @@ public class SocialManager : Singleton<SocialManager>
             return;
         }
 
-        var progress1 = Mathf.Clamp(games / (float)10 * 100f, 0f, 100f);
+        var progress1 = Mathf.Clamp(games / 10f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_GAMES_TIER1",
             "io.teltavio.dunkz.achievement.games.tier1",
             progress1);
 
-        var progress2 = Mathf.Clamp(games / (float)30 * 100f, 0f, 100f);
+        var progress2 = Mathf.Clamp(games / 30f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_GAMES_TIER2",
             "io.teltavio.dunkz.achievement.games.tier2",
             progress2);
 
-        var progress3 = Mathf.Clamp(games / (float)60 * 100f, 0f, 100f);
+        var progress3 = Mathf.Clamp(games / 60f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_GAMES_TIER3",
             "io.teltavio.dunkz.achievement.games.tier3",
             progress3);
 
-        var progress4 = Mathf.Clamp(games / (float)100 * 100f, 0f, 100f);
+        var progress4 = Mathf.Clamp(games / 100f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_GAMES_TIER4",
             "io.teltavio.dunkz.achievement.games.tier4",

@@ -838,7 +838,7 @@ namespace App.Controllers.Logic
             var skin = specs != null ? specs.skin : Singleton<BallsManager>.Instance.GetSelectedBall();
             // The ball is spawned below the origin; specs from a mission override the player's
             // selected skin.
-            var clone = Instantiate(skin.ballPrefab, new Vector3(0, -1, 0), Quaternion.identity) as GameObject;
+            var clone = Instantiate(skin.ballPrefab, new Vector3(0, -1, 0), Quaternion.identity);
             var ball = clone.GetComponent<Ball>();
 
             if (ball != null)
