@@ -379,8 +379,7 @@ public class AdsManager : Singleton<AdsManager>
             return false;
         }
 
-        RewardBasedVideoAd rewardBasedVideo = RewardBasedVideoAd.Instance;
-        return rewardBasedVideo.IsLoaded();
+        return RewardBasedVideoAd.Instance.IsLoaded();
     }
 
     public void ShowRewardBasedVideo()

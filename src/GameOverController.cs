@@ -93,8 +93,7 @@ public class GameOverController : MonoBehaviour {
 			missionResultLabel.gameObject.SetActive(true);
 			scoreLabel.gameObject.SetActive(false);
 
-			string		 missionResultStr	= result.SucceededGoal ? Localizer.Shared.Localize("gameover.mission.succeeded") : Localizer.Shared.Localize("gameover.mission.failed");
-			missionResultLabel.text			= missionResultStr;
+			missionResultLabel.text			= result.SucceededGoal ? Localizer.Shared.Localize("gameover.mission.succeeded") : Localizer.Shared.Localize("gameover.mission.failed");
 			missionResultLabel.color		= result.SucceededGoal ? new Color(48.0f / 255.0f, 1.0f, 114.0f / 255.0f) : new Color(1.0f, 107.0f / 255.0f, 0.0f);
 
 			LeanTween.scale (missionResultLabel.gameObject, new Vector3(1.0f, 1.0f), 0.5f);

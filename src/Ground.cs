@@ -21,8 +21,7 @@ public class Ground : MonoBehaviour
 		mAudioSource = GetComponent<AudioSource>();
 
 		// Width follows the screen; the sprite keeps its authored height.
-		Vector2 mSize = new Vector2(Device.Width, mSpriteRenderer.size.y);
-		mSpriteRenderer.size = mSize;
+		mSpriteRenderer.size = new Vector2(Device.Width, mSpriteRenderer.size.y);
 
 		mBoxCollider.size = new Vector2(Device.Width * 2f, colliderHeight);
 		// Double width overhangs both edges. The negative offset puts the box entirely below the

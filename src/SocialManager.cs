@@ -265,14 +265,13 @@ public class SocialManager : Singleton<SocialManager>
     /// </summary>
     private void TrackAchievementProgression(string androidAchievementID, string iOSAchievementID, double progress = 100, Action<bool> callback = null)
     {
-        var achievementID = androidAchievementID;
         // Completed achievements are skipped locally, so each one is reported only until its
         // success is stored.
-        if (HasUnlockedAchievement(achievementID))
+        if (HasUnlockedAchievement(androidAchievementID))
         {
             return;
         }
-        UnlockAchievement(achievementID, progress, callback);
+        UnlockAchievement(androidAchievementID, progress, callback);
     }
 
     public void Authenticate(Action<bool> callback = null)

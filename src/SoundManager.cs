@@ -99,9 +99,7 @@ public class SoundManager : Singleton<SoundManager>
             ).setOnComplete(
                 () => 
                 {
-                    AudioClip clip = mSoundBundle.GetAudioClipReference(refName).clip;
-
-                    mMusicSource.clip = clip;
+                    mMusicSource.clip = mSoundBundle.GetAudioClipReference(refName).clip;
                     mMusicSource.Play();
 
                     LeanTween.value(mMusicSource.volume, volume, 0.5F).setOnUpdate(
@@ -115,9 +113,7 @@ public class SoundManager : Singleton<SoundManager>
         }
         else
         {
-            AudioClip clip = mSoundBundle.GetAudioClipReference(refName).clip;
-
-            mMusicSource.clip = clip;
+            mMusicSource.clip = mSoundBundle.GetAudioClipReference(refName).clip;
 
             // Fades from the source's present volume, 0.5 after Awake, to the requested one while
             // already playing.

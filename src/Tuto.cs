@@ -55,7 +55,6 @@ public class Tuto : MonoBehaviour
             return;
         }
 
-        float height = Device.Height;
         float halfWidth = Device.Width / 2f;
 
         //X and Y positions

@@ -28,10 +28,7 @@ namespace App.Components.UI
         /// </summary>
         public void Setup(object player = null, object opponent = null)
         {
-            var playerColor = ColorProvider.GameChallengePlayerColor;
-            var opponentColor = ColorProvider.GameChallengeOpponentColor;
-
-            scoreBar.SetTintColors(playerColor, opponentColor);
+            scoreBar.SetTintColors(ColorProvider.GameChallengePlayerColor, ColorProvider.GameChallengeOpponentColor);
         }
 
         /// <summary>

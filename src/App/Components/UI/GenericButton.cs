@@ -88,8 +88,7 @@ namespace App.Components.UI
             // Disabled buttons skip the press animation so they don't look pressable.
             if (this.Interactable)
             {
-                var scaled = new Vector3(0.9f, 0.9f, 0.9f);
-                LeanTween.scale(buttonTransform.gameObject, scaled, 0.15f).setEaseInOutBack();
+                LeanTween.scale(buttonTransform.gameObject, new Vector3(0.9f, 0.9f, 0.9f), 0.15f).setEaseInOutBack();
             }
         }
 

@@ -69,8 +69,7 @@ namespace App.Components.UI
             // A mission with no index shows as 0.
             indexLabel.text = (index ?? 0).ToString();
 
-            var status = GetStatus(mMission);
-            switch (status)
+            switch (GetStatus(mMission))
             {
                 case Status.Normal:
                     indexLabel.color = mMission.tintColor;

@@ -48,8 +48,7 @@ namespace App.Components.UI
         {
             for (var i = 0; i < missions.Length; i++)
             {
-                var cell = CreateCell(missions[i]);
-                mCells.Add(cell);
+                mCells.Add(CreateCell(missions[i]));
             }
 
             var margins = 10.0f;

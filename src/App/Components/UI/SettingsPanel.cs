@@ -74,10 +74,9 @@ namespace App.Components.UI
 
 			for(int i = 0; i < options.Length; ++i)
 			{
-				Button button = options[i].Button;
 				// Removes every listener on the option buttons, including any added outside this
 				// panel.
-				button.onClick.RemoveAllListeners();
+				options[i].Button.onClick.RemoveAllListeners();
 			}
 		}
 

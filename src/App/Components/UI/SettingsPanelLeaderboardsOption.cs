@@ -11,8 +11,6 @@ namespace App.Components.UI
 		{
 			get
 			{
-				bool available = base.Available;
-
 				return false;
 			}
 		}

@@ -44,8 +44,7 @@ namespace App.Components.World
 			mBoxCollider = GetComponent<BoxCollider2D>();
 			mSpriteRenderer = GetComponent<SpriteRenderer>();
 
-			Vector2 size = new Vector2(Device.Width, mSpriteRenderer.size.y);
-			mSpriteRenderer.size = size;
+			mSpriteRenderer.size = new Vector2(Device.Width, mSpriteRenderer.size.y);
 
 			mBoxCollider.size = new Vector2(Device.Width * 2f, colliderHeight);
 			// Negative offset hangs the collider below the transform, so its top surface is the

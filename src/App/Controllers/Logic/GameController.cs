@@ -889,8 +889,7 @@ namespace App.Controllers.Logic
 
         private void RefreshBasketMovement()
         {
-            var movement = mModeCoordinator.GetBasketMovement(mGameResult);
-            TargetedBasket.SetMovement(movement);
+            TargetedBasket.SetMovement(mModeCoordinator.GetBasketMovement(mGameResult));
         }
     }
 }

@@ -230,8 +230,7 @@ namespace App.Controllers.Scenes
 			Singleton<AdsManager>.Instance.RequestRewardBasedVideo();            
             // Closing the video without earning the reward ends the game as if the chance had been
             // skipped.
-            bool hasReward = mHasDeliveredChanceReward;
-			if (hasReward) {
+			if (mHasDeliveredChanceReward) {
 				GameAnalytics.TrackRewardedVideo ();
 				gameController.ResumeGame (true);
 			} else {
