@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using GoogleMobileAds.Api;
 using GoogleMobileAds.Api.Mediation.Vungle;
+using Dunkz;
 
 /// <summary>
 /// Owns the banner, interstitial and rewarded-video ads; once no-ads is active, banners and
@@ -409,8 +410,8 @@ public class AdsManager : Singleton<AdsManager>
 
     private void HandleRemoteUpdate()
     {
-        mTimeInSecondsBetweenInterstitials = RemoteSettings.GetInt("time.between.interstitials", DEFAULT_TIME_IN_SECONDS_BETWEEN_INTERSTITIALS);
-        mBestScoreBeforeInterstitials = RemoteSettings.GetInt("highscore.before.interstitials", DEFAULT_BEST_SCORE_BEFORE_INTERSTITIALS);
+        mTimeInSecondsBetweenInterstitials = RemoteSettings.GetInt(RemoteSettingsKeys.kTimeInSecondBetweenInterstitials, DEFAULT_TIME_IN_SECONDS_BETWEEN_INTERSTITIALS);
+        mBestScoreBeforeInterstitials = RemoteSettings.GetInt(RemoteSettingsKeys.kBestScoreBeforeInterstitials, DEFAULT_BEST_SCORE_BEFORE_INTERSTITIALS);
     }
 
     /// <summary>

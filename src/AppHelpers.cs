@@ -1,5 +1,6 @@
 using TeltaVio.Components.UX;
 using BriteTix;
+using Dunkz;
 using UnityEngine;
 
 /// <summary>
@@ -19,14 +20,14 @@ public static class AppHelpers
     public static void RequestReview(int score)
     {
         // Falls back to 25 games when the remote setting is not present.
-        var gamesCountThreshold = RemoteSettings.GetInt("review.games.threshold", 25);
+        var gamesCountThreshold = RemoteSettings.GetInt(RemoteSettingsKeys.kReviewGamesThreshold, Constants.kReviewGamesDefaultThreshold);
         if (Singleton<Player>.Instance.EndlessGamesCount < gamesCountThreshold)
         {
             return;
         }
 
         var highscore = Singleton<Player>.Instance.GetBestScore();
-        var percentage = RemoteSettings.GetFloat("review.highscore.reach.percentage", 0.75f);
+        var percentage = RemoteSettings.GetFloat(RemoteSettingsKeys.kReviewHighscoreReachPercentage, Constants.kReviewHighscoreReachDefaultPercentage);
         // With no best score yet there is nothing to compare against, so no prompt. Example: best
         // 100 at 0.75 needs a score of at least 75.
         if (highscore <= 0 || score < highscore * percentage)
@@ -39,7 +40,7 @@ public static class AppHelpers
         var cancel = Localizer.String("common.cancel");
         var review = Localizer.String("common.review");
 
-        InAppRatings.RequestReview("io.teltavio.dunkz", title, message, cancel, review);
+        InAppRatings.RequestReview(Constants.kAppProductID, title, message, cancel, review);
     }
 
     public static void DisplayLoader(string message, bool animated = true)

@@ -1,6 +1,7 @@
 using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
+using Dunkz;
 
 public class GameOverController : MonoBehaviour {
 	public TextMeshProUGUI  scoreLabel				    = null;
@@ -274,7 +275,7 @@ public class GameOverController : MonoBehaviour {
 
 	// XP
 	public void DoubleXP() {
-		mCountXPToAdd					   = RemoteSettings.GetInt("rewarded.video.xp.win", 75);
+		mCountXPToAdd					   = RemoteSettings.GetInt(RemoteSettingsKeys.kRewardedVideoXPWin, Constants.kRewardedVideoDefaultXPWin);
 		mDoubleXPUsed					   = true;
 
 		doubleXPButton.SetActive		   (false);
@@ -322,7 +323,7 @@ public class GameOverController : MonoBehaviour {
 		// ---
 		if (autoDismiss) {
 			// ---
-			float timeRemaining = RemoteSettings.GetFloat("gameover.waiting.time", 5.0f);
+			float timeRemaining = RemoteSettings.GetFloat(RemoteSettingsKeys.kGameOverWaitingTime, Constants.kGameOverDefaultWaitingTime);
 
 			// ---
 			Invoke("CloseOverlay", timeRemaining);

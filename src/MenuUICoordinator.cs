@@ -54,7 +54,7 @@ public class MenuUICoordinator : MonoBehaviour
 
     public void OnNoAdsButtonDidClick()
     {
-        bool purchasing = Singleton<StoreManager>.Instance.Purchase( "io.teltavio.dunkz.products.noads" );
+        bool purchasing = Singleton<StoreManager>.Instance.Purchase( ProductRefs.NoAds );
 
         // The button stays visible here and hides only when the activation event fires.
         if( purchasing )

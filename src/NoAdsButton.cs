@@ -39,7 +39,7 @@ public class NoAdsButton : MonoBehaviour
 	{
 		if (success)
 		{
-			string localizedPrice = Singleton<StoreManager>.Instance.GetLocalizedPrice("io.teltavio.dunkz.products.noads");
+			string localizedPrice = Singleton<StoreManager>.Instance.GetLocalizedPrice(ProductRefs.NoAds);
 
 			// A missing price blanks the label, the same as a failed initialization.
 			if (localizedPrice != null) priceLabel.text = localizedPrice;

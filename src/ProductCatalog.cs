@@ -30,33 +30,33 @@ public class ProductCatalog
     /// non-consumable, so the store keeps ownership and can restore it.
     /// </summary>
     public ProductRef[] references = {
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.noads"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.cobalt.blue"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.ultraviolet"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.citrus"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.raspberry"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.los.angeles"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.miami"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.oakland"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.chicago"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.boston"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.tennis"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.bowling"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.billiard.ball"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.zombie"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.pumpkin"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.snowball"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.ladybug"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.candy"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.disco.ball"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.us.army"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.orange"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.watermelon"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.christmas.blue"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.christmas.red"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.santa.belt"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.snowflake"),
-        new ProductRef(ProductType.NonConsumable, "io.teltavio.dunkz.products.balls.santa.claus")
+        new ProductRef(ProductType.NonConsumable, ProductRefs.NoAds),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_IceBlue),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_Ultraviolet),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_Citrus),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_Raspberry),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_LosAngeles),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_Miami),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_Oakland),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_Chicago),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_Boston),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_Tennis),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_Bowling),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_Billiard),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_Zombie),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_Pumpkin),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_Snowball),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_Ladybug),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_Candy),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_Disco),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_USArmy),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_Orange),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_Watermelon),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_ChristmasBlue),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_ChristmasRed),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_SantaBelt),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_SnowFlake),
+        new ProductRef(ProductType.NonConsumable, ProductRefs.Ball_SantaClaus)
 	};
 
     /// <summary>
@@ -65,11 +65,11 @@ public class ProductCatalog
     /// </summary>
     public void ActivateProduct(Product product)
     {
-        // Matching is on the exact identifier string, so any change to an identifier must be made
-        // here, in the references list and in the store listing together.
+        // Matching is on the exact identifier string, so a change to an identifier in ProductRefs
+        // must be made in the store listing too.
         switch (product.definition.id)
         {
-            case "io.teltavio.dunkz.products.noads":
+            case ProductRefs.NoAds:
                 // The grant runs before tracking, so the player is given the purchase even when
                 // the analytics call fails.
                 Singleton<Player>.Instance.ActivateNoAds();
@@ -78,119 +78,119 @@ public class ProductCatalog
                 GameAnalytics.TrackPurchasedProduct(product, "option", "home");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.cobalt.blue":
+            case ProductRefs.Ball_IceBlue:
                 // The ball identifier passed to the unlock is the store identifier, so the ball
                 // catalog must use the same string.
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.cobalt.blue", true);
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_IceBlue, true);
                 // Every ball purchase is reported with the same type and screen labels.
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.ultraviolet":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.ultraviolet", true);
+            case ProductRefs.Ball_Ultraviolet:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_Ultraviolet, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.citrus":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.citrus", true);
+            case ProductRefs.Ball_Citrus:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_Citrus, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.raspberry":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.raspberry", true);
+            case ProductRefs.Ball_Raspberry:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_Raspberry, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.los.angeles":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.los.angeles", true);
+            case ProductRefs.Ball_LosAngeles:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_LosAngeles, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.miami":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.miami", true);
+            case ProductRefs.Ball_Miami:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_Miami, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.oakland":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.oakland", true);
+            case ProductRefs.Ball_Oakland:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_Oakland, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.chicago":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.chicago", true);
+            case ProductRefs.Ball_Chicago:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_Chicago, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.boston":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.boston", true);
+            case ProductRefs.Ball_Boston:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_Boston, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.tennis":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.tennis", true);
+            case ProductRefs.Ball_Tennis:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_Tennis, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.bowling":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.bowling", true);
+            case ProductRefs.Ball_Bowling:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_Bowling, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.billiard.ball":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.billiard.ball", true);
+            case ProductRefs.Ball_Billiard:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_Billiard, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.zombie":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.zombie", true);
+            case ProductRefs.Ball_Zombie:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_Zombie, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.pumpkin":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.pumpkin", true);
+            case ProductRefs.Ball_Pumpkin:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_Pumpkin, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.snowball":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.snowball", true);
+            case ProductRefs.Ball_Snowball:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_Snowball, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.ladybug":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.ladybug", true);
+            case ProductRefs.Ball_Ladybug:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_Ladybug, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.candy":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.candy", true);
+            case ProductRefs.Ball_Candy:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_Candy, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.disco.ball":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.disco.ball", true);
+            case ProductRefs.Ball_Disco:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_Disco, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.us.army":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.us.army", true);
+            case ProductRefs.Ball_USArmy:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_USArmy, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.orange":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.orange", true);
+            case ProductRefs.Ball_Orange:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_Orange, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.watermelon":
-                Singleton<BallsManager>.Instance.UnlockBall("io.teltavio.dunkz.products.balls.watermelon", true);
+            case ProductRefs.Ball_Watermelon:
+                Singleton<BallsManager>.Instance.UnlockBall(ProductRefs.Ball_Watermelon, true);
                 GameAnalytics.TrackPurchasedProduct(product, "ball", "balls");
                 break;
 
-            case "io.teltavio.dunkz.products.balls.christmas.blue":
-            case "io.teltavio.dunkz.products.balls.christmas.red":
-            case "io.teltavio.dunkz.products.balls.santa.belt":
-            case "io.teltavio.dunkz.products.balls.snowflake":
-            case "io.teltavio.dunkz.products.balls.santa.claus":
+            case ProductRefs.Ball_ChristmasBlue:
+            case ProductRefs.Ball_ChristmasRed:
+            case ProductRefs.Ball_SantaBelt:
+            case ProductRefs.Ball_SnowFlake:
+            case ProductRefs.Ball_SantaClaus:
                 // The grouped cases pass the incoming product id directly, so the unlock key
                 // always equals the case that matched.
                 Singleton<BallsManager>.Instance.UnlockBall(product.definition.id, true);

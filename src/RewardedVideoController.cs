@@ -42,7 +42,7 @@ public class RewardedVideoController : MonoBehaviour {
 		titleLabel.text = string.Format("{0} <font=\"Blocks SDF\"><size=55>?</size></font>", Localizer.String("video.overlay.title"));
 		// Remote value in seconds, 5 when not set; zero or below cancels as soon as the show
 		// animation ends.
-		mSelectionCountdown = RemoteSettings.GetInt("rewarded.video.selection.countdown", 5);
+		mSelectionCountdown = RemoteSettings.GetInt(RemoteSettingsKeys.kRewardedVideoSelectionCountdown, Constants.kRewardedVideoDefaultSelectionCountdown);
 		RefreshCountdownLabel(mSelectionCountdown);
 		SetupAppleTVNavigation();
 	}

@@ -31,35 +31,35 @@ public class SocialManager : Singleton<SocialManager>
         {
             TrackAchievementProgression(
                 "GPGS_ACHIEVEMENT_SCORE_TIER1",
-                "io.teltavio.dunkz.achievement.score.tier1");
+                GameCenterIds.achievement_score__50_points);
         }
 
         if (score >= 100)
         {
             TrackAchievementProgression(
                 "GPGS_ACHIEVEMENT_SCORE_TIER2",
-                "io.teltavio.dunkz.achievement.score.tier2");
+                GameCenterIds.achievement_score__100_points);
         }
 
         if (score >= 200)
         {
             TrackAchievementProgression(
                 "GPGS_ACHIEVEMENT_SCORE_TIER3",
-                "io.teltavio.dunkz.achievement.score.tier3");
+                GameCenterIds.achievement_score__200_points);
         }
 
         if (score >= 300)
         {
             TrackAchievementProgression(
                 "GPGS_ACHIEVEMENT_SCORE_TIER4",
-                "io.teltavio.dunkz.achievement.score.tier4");
+                GameCenterIds.achievement_score__300_points);
         }
 
         if (score >= 400)
         {
             TrackAchievementProgression(
                 "GPGS_ACHIEVEMENT_SCORE_TIER5",
-                "io.teltavio.dunkz.achievement.score.tier5");
+                GameCenterIds.achievement_score__400_points);
         }
     }
 
@@ -75,31 +75,31 @@ public class SocialManager : Singleton<SocialManager>
         var progress1 = Mathf.Clamp(shoots / 10f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_FIRE_SHOOTS_TIER1",
-            "io.teltavio.dunkz.achievement.fire.shoots.tier1",
+            GameCenterIds.achievement_10_fire_shoots,
             progress1);
 
         var progress2 = Mathf.Clamp(shoots / 25f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_FIRE_SHOOTS_TIER2",
-            "io.teltavio.dunkz.achievement.fire.shoots.tier2",
+            GameCenterIds.achievement_25_fire_shoots,
             progress2);
 
         var progress3 = Mathf.Clamp(shoots / 50f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_FIRE_SHOOTS_TIER3",
-            "io.teltavio.dunkz.achievement.fire.shoots.tier3",
+            GameCenterIds.achievement_50_fire_shoots,
             progress3);
 
         var progress4 = Mathf.Clamp(shoots / 100f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_FIRE_SHOOTS_TIER4",
-            "io.teltavio.dunkz.achievement.fire.shoots.tier4",
+            GameCenterIds.achievement_100_fire_shoots,
             progress4);
 
         var progress5 = Mathf.Clamp(shoots / 250f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_FIRE_SHOOTS_TIER5",
-            "io.teltavio.dunkz.achievement.fire.shoots.tier5",
+            GameCenterIds.achievement_250_fire_shoots,
             progress5);
     }
 
@@ -109,7 +109,7 @@ public class SocialManager : Singleton<SocialManager>
         {
             TrackAchievementProgression(
                 "GPGS_ACHIEVEMENT_STRAIGHT_FIRE_SHOOTS_TIER1",
-                "io.teltavio.dunkz.achievement.straight.fire.shoots.tier1");
+                GameCenterIds.achievement_10_fire_shoots_in_a_row);
         }
     }
 
@@ -117,7 +117,7 @@ public class SocialManager : Singleton<SocialManager>
     {
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_BEAT_HIGHSCORE",
-            "io.teltavio.dunkz.achievement.beat.highscore");
+            GameCenterIds.achievement_beat_it);
     }
 
     public void UnlockAchievement_BuzzerShoots(int shoots)
@@ -130,7 +130,7 @@ public class SocialManager : Singleton<SocialManager>
         var progress1 = Mathf.Clamp(shoots / 15f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_BUZZER_SHOOTS_TIER1",
-            "io.teltavio.dunkz.achievement.buzzer.shoots.tier1",
+            GameCenterIds.achievement_15_buzzer_shoots,
             progress1);
     }
 
@@ -144,7 +144,7 @@ public class SocialManager : Singleton<SocialManager>
         var progress1 = Mathf.Clamp(shoots / 20f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_SWISH_TIER1",
-            "io.teltavio.dunkz.achievement.swish.tier1",
+            GameCenterIds.achievement_20_swish,
             progress1);
     }
 
@@ -159,19 +159,19 @@ public class SocialManager : Singleton<SocialManager>
         var progress1 = Mathf.Clamp(chances / 1f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_CHANCES_TIER1",
-            "io.teltavio.dunkz.achievement.chances.tier1",
+            GameCenterIds.achievement_1_second_chance,
             progress1);
 
         var progress2 = Mathf.Clamp(chances / 5f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_CHANCES_TIER2",
-            "io.teltavio.dunkz.achievement.chances.tier2",
+            GameCenterIds.achievement_5_second_chances,
             progress2);
 
         var progress3 = Mathf.Clamp(chances / 10f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_CHANCES_TIER3",
-            "io.teltavio.dunkz.achievement.chances.tier3",
+            GameCenterIds.achievement_10_second_chances,
             progress3);
     }
 
@@ -185,19 +185,19 @@ public class SocialManager : Singleton<SocialManager>
         var progress1 = Mathf.Clamp(dribbles / 1000f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_DRIBBLES_TIER1",
-            "io.teltavio.dunkz.achievement.dribbles.tier1",
+            GameCenterIds.achievement_1000_dribbles,
             progress1);
 
         var progress2 = Mathf.Clamp(dribbles / 2000f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_DRIBBLES_TIER2",
-            "io.teltavio.dunkz.achievement.dribbles.tier2",
+            GameCenterIds.achievement_2000_dribbles,
             progress2);
 
         var progress3 = Mathf.Clamp(dribbles / 3000f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_DRIBBLES_TIER3",
-            "io.teltavio.dunkz.achievement.dribbles.tier3",
+            GameCenterIds.achievement_3000_dribbles,
             progress3);
     }
 
@@ -211,19 +211,19 @@ public class SocialManager : Singleton<SocialManager>
         var progress1 = Mathf.Clamp(shoots / 500f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_SHOOTS_TIER1",
-            "io.teltavio.dunkz.achievement.shoots.tier1",
+            GameCenterIds.achievement_500_shoots,
             progress1);
 
         var progress2 = Mathf.Clamp(shoots / 1000f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_SHOOTS_TIER2",
-            "io.teltavio.dunkz.achievement.shoots.tier2",
+            GameCenterIds.achievement_1000_shoots,
             progress2);
 
         var progress3 = Mathf.Clamp(shoots / 2000f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_SHOOTS_TIER3",
-            "io.teltavio.dunkz.achievement.shoots.tier3",
+            GameCenterIds.achievement_2000_shoots,
             progress3);
     }
 
@@ -237,25 +237,25 @@ public class SocialManager : Singleton<SocialManager>
         var progress1 = Mathf.Clamp(games / 10f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_GAMES_TIER1",
-            "io.teltavio.dunkz.achievement.games.tier1",
+            GameCenterIds.achievement_10_games,
             progress1);
 
         var progress2 = Mathf.Clamp(games / 30f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_GAMES_TIER2",
-            "io.teltavio.dunkz.achievement.games.tier2",
+            GameCenterIds.achievement_30_games,
             progress2);
 
         var progress3 = Mathf.Clamp(games / 60f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_GAMES_TIER3",
-            "io.teltavio.dunkz.achievement.games.tier3",
+            GameCenterIds.achievement_60_games,
             progress3);
 
         var progress4 = Mathf.Clamp(games / 100f * 100f, 0f, 100f);
         TrackAchievementProgression(
             "GPGS_ACHIEVEMENT_GAMES_TIER4",
-            "io.teltavio.dunkz.achievement.games.tier4",
+            GameCenterIds.achievement_100_games,
             progress4);
 
     }

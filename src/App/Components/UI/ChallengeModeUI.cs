@@ -6,6 +6,7 @@ using TeltaVio.Components.UI;
 using TeltaVio.Utilities;
 using App.Appendix;
 using App.Models;
+using Dunkz;
 
 #endregion
 
@@ -65,7 +66,7 @@ namespace App.Components.UI
 
             // The warning color is set once the time reaches 5 seconds and is not reset here when
             // time goes back above it.
-            if (remainingTime <= 5.0f)
+            if (remainingTime <= Constants.ChallengeCountdownWarningThreshold)
             {
                 countdownLabel.SetColor(ColorProvider.TimeWarningColor);
             }

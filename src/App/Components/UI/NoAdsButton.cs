@@ -53,7 +53,7 @@ namespace App.Components.UI
 			{
 				// The identifier must match the product registered with the store, or no price is
 				// returned.
-				string price = Singleton<StoreManager>.Instance.GetLocalizedPrice("io.teltavio.dunkz.products.noads");
+				string price = Singleton<StoreManager>.Instance.GetLocalizedPrice(ProductRefs.NoAds);
 				if(price != null)
 					SetText(price);
 				else

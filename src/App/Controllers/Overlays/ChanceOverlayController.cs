@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using TMPro;
 using Facebook.Unity;
 using App.Appendix;
+using Dunkz;
 
 namespace App.Controllers.Overlays
 {
@@ -115,7 +116,7 @@ namespace App.Controllers.Overlays
             if (mDidShowHandler != null)
                 mDidShowHandler();
 
-            int countdown = RemoteSettings.GetInt("rewarded.video.selection.countdown", 5);
+            int countdown = RemoteSettings.GetInt(RemoteSettingsKeys.kRewardedVideoSelectionCountdown, Constants.kRewardedVideoDefaultSelectionCountdown);
             StartCountdown(countdown);
         }
 

@@ -123,7 +123,7 @@ namespace App.Controllers.Scenes
 
 		public void OnNoAdsButtonDidClick()
 		{			
-			bool didPurchase = Singleton<StoreManager>.Instance.Purchase ("io.teltavio.dunkz.products.noads");
+			bool didPurchase = Singleton<StoreManager>.Instance.Purchase (ProductRefs.NoAds);
 			if (didPurchase)
 			{
 				AppHelpers.DisplayLoader (Localizer.String ("feedback.purchase.pending"));

@@ -220,7 +220,7 @@ private void Dismiss(Action onComplete = null)
         {
             // A false return means the store could not start the purchase. The loader shown on
             // success is cleared by the purchase callbacks in AppManager.
-            bool success = StoreManager.Instance.Purchase("io.teltavio.dunkz.products.noads");
+            bool success = StoreManager.Instance.Purchase(ProductRefs.NoAds);
             if (success)
             {
                 AppHelpers.DisplayLoader(Localizer.String("feedback.purchase.pending"));
@@ -405,7 +405,7 @@ private void Dismiss(Action onComplete = null)
                 return;
             }
 
-            if (BallsManager.Instance.BallIsUnlocked("io.teltavio.dunkz.products.balls.santa.claus")) {
+            if (BallsManager.Instance.BallIsUnlocked(ProductRefs.Ball_SantaClaus)) {
                 return;
             }
 
