@@ -103,14 +103,14 @@ public class AppManager : Singleton<AppManager>
     {
     }
 
-    private void SetupAppleTVMenuButtonDependingOnActiveScene(UnityEngine.SceneManagement.Scene scene)
+    private void SetupAppleTVMenuButtonDependingOnActiveScene(Scene scene)
     {
     }
 
     // -------------------------------------------------------------
     // MARK: - Methodes (Delegate & Utils)
 
-    private void OnActiveSceneChanged(UnityEngine.SceneManagement.Scene previousScene, UnityEngine.SceneManagement.Scene activeScene)
+    private void OnActiveSceneChanged(Scene previousScene, Scene activeScene)
     {
         this.SetupAppleTVMenuButtonDependingOnActiveScene(activeScene);
     }

@@ -130,11 +130,11 @@ public class Ball : MonoBehaviour
 
     public void Impulse(Vector2 force)
     {
-        if (mRigidbody2D.constraints != 0)
+        if (mRigidbody2D.constraints != RigidbodyConstraints2D.None)
         {
             // Clears any freeze left by Reset or Freeze, otherwise the impulse would have no
             // effect.
-            mRigidbody2D.constraints = 0;
+            mRigidbody2D.constraints = RigidbodyConstraints2D.None;
         }
 
         // Zeroing the velocity first makes each throw independent of the current motion.
@@ -147,9 +147,9 @@ public class Ball : MonoBehaviour
 
     public void ImpulseAfterPoints(BasketShootDirection shootDirection)
     {
-        if (mRigidbody2D.constraints != 0)
+        if (mRigidbody2D.constraints != RigidbodyConstraints2D.None)
         {
-            mRigidbody2D.constraints = 0;
+            mRigidbody2D.constraints = RigidbodyConstraints2D.None;
         }
 
         mRigidbody2D.velocity = Vector2.zero;

@@ -582,7 +582,7 @@ namespace App.Controllers.Logic
         {
             // Buzzer time is granted only while the ball is still in the air and the mode allows
             // it; otherwise the game ends immediately.
-            var tryToFinish = true && mModeCoordinator.AllowBuzzerTime() && !mBallTouchingGround;
+            var tryToFinish = mModeCoordinator.AllowBuzzerTime() && !mBallTouchingGround;
 
             if (tryToFinish)
             {
